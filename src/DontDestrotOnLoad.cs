@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DontDestrotOnLoad : MonoBehaviour 
+{
+
+    void Awake()
+    {
+        // Keeps this GameObject when a new scene loads.
+        DontDestroyOnLoad(this.gameObject);
+    }
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+using System;
+using UnityEngine.UI;
+
+public class UndoButton : MonoBehaviour {
+
+	public static UndoButton Instance;
+	
+	bool _Unlocked = false;
+	public static bool RequestUndo = false;
+
+	public bool Unlocked 
+	{ 
+		get { return _Unlocked; } 
+		set { _Unlocked = value; UpdateRenderer(); } 
+	}
+	
+	void Awake () {
+		Instance = this;
+	}
+
+	void Start () {
+		
+		// Outside the tutorial the button starts unlocked.
+		if(!MatchCitySettings.IsTutorial)
+		{
+			Unlocked = true;
+		}
+		
+		UpdateRenderer ();
+	}
+
+	public void OnButtonPressed()
+	{
+		if(!InputManager.enableUndo)
+			return;
+		
+		PopUps.HideWarnings ();
+		
+		// Tutorial progress is advanced before the animation check, so it still advances while a
+		// move animates.
+		if(TutorialWalkthrough.Instance.RequiredUndo)
+		{
+			TutorialWalkthrough.Instance.Progress();
+		}
+		
+		if( GameLogic.InAnimation() ) 
+		{
+			return;
+		}
+
+		// Only a flag; the undo is carried out elsewhere.
+		RequestUndo = true;
+
+		UpdateRenderer ();
+	}
+
+	public void UpdateRenderer()
+	{
+		bool b = true;
+		
+		if( !Unlocked )
+			b = false;
+
+		
+		// Disabled when there is no saved state to return to.
+		if(GameStateManager.previousStates.Count == 0)
+			b = false;
+		
+		GetComponent<Button>().interactable = b;
+
+	}
+
+
+}
