@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 public class Board : MonoBehaviour
@@ -56,7 +57,7 @@ public class Board : MonoBehaviour
                 // Matches after each tile, so two adjacent preset tiles of the same type and level
                 // can already combine during setup. The preset layouts depend on the order of
                 // entries in their list.
-                GameLogic.MatchBoard();
+                for (IEnumerator match = GameLogic.MatchBoard(false); match.MoveNext();) { }
             }
         }
     }
@@ -284,7 +285,7 @@ public class Board : MonoBehaviour
                 // Matching runs after each single placement, so a placed tile can merge with
                 // neighbours before the next one lands. The final board can therefore hold fewer
                 // or higher-level tiles than the list describes.
-                GameLogic.MatchBoard();
+                for (IEnumerator match = GameLogic.MatchBoard(false); match.MoveNext();) { }
                 // Only removed on a successful placement; a failed random pick retries the same
                 // tile.
                 tiles.RemoveAt(0);

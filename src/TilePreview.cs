@@ -90,4 +90,22 @@ public class TilePreview : MonoBehaviour
         }
         color.material.color = MatchCitySettings.GetTileColor(tileType);
     }
+	/// <summary>
+	/// Shows the three alike tiles and the one they merge into; any other type hides the panel.
+	/// </summary>
+	public static void SetCurrent(TILE_TYPE tileType, int tileLevel)
+	{
+		if (tileType != TILE_TYPE.ind && tileType != TILE_TYPE.res && tileType != TILE_TYPE.com)
+		{
+			Hide();
+			return;
+		}
+		Show();
+		Instance.SetBackground(tileType);
+		for (int i = 0; i < Instance.imageRenderers.Count; i++)
+		{
+			SetTile(Instance.imageRenderers[i], Instance.colorRenderers[i], tileType, tileLevel);
+		}
+		SetTile(Instance.resultImageRenderer, Instance.resultColorRenderer, tileType, tileLevel + 1);
+	}
 }

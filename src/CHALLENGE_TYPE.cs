@@ -1,0 +1,6 @@
+public enum CHALLENGE_TYPE
+{
+	ARCADE = 0,
+	QUICKTAP = 1,
+	MULTIPLIER = 2,
+}

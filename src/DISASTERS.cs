@@ -1,0 +1,6 @@
+public enum DISASTERS
+{
+	METEOR,
+	DINO,
+	COMING_SOON,
+}

@@ -1,0 +1,8 @@
+public enum GameModes
+{
+	NORMAL,
+	ARCADE,
+	ZEN,
+	BLITZ,
+	POCKETGAMER,
+}

@@ -1,0 +1,4 @@
+public enum POPUP_TYPE
+{
+	RESTORED_PURCHASE,
+}

@@ -1,0 +1,7 @@
+public enum THEME
+{
+	DEFAULT,
+	WINTER,
+	SPACE,
+	COMING_SOON,
+}

@@ -1,0 +1,19 @@
+/// <summary>
+/// What stands on a board slot or a deck slot. ind, com and res are the three basic buildings;
+/// _NONE, none and ONE are other names for empty.
+/// </summary>
+public enum TILE_TYPE
+{
+	empty = 0,
+	ind = 1,
+	com = 2,
+	res = 3,
+	mountain,
+	mall,
+	skynet,
+	school,
+	hospital,
+	_NONE = empty,
+	none = empty,
+	ONE = empty,
+}

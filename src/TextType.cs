@@ -1,0 +1,37 @@
+/// <summary>
+/// A row of the local3 text table: each member's value is the number in its name.
+/// </summary>
+public enum TextType
+{
+	_2_Starts_in = 2,
+	_5_Zen = 5,
+	_8_Unlocked_at_level = 8,
+	_9_Ends_in = 9,
+	_10_Spring = 10,
+	_11_Winter = 11,
+	_12_Outer_Space = 12,
+	_14_Coming_Soon = 14,
+	_19_Meteor = 19,
+	_20_Dinosaur = 20,
+	_31_Games_Played = 31,
+	_42_save = 42,
+	_60_Crane_Powerup = 60,
+	_61_Use_it_to_pickup_and_move_a_tile = 61,
+	_62_Use_it_as_a_wildcard_tile_to_create_matches = 62,
+	_65_Hammer_Powerup = 65,
+	_72_Use_Shuffle_Powerup_to_rearrange_and_match_tiles = 72,
+	_77_Challenge_ends_in = 77,
+	_79_Arcade = 79,
+	_80_QuickTap = 80,
+	_83_Create_200_matches = 83,
+	_89_Create_100_matches = 89,
+	_95_Bonus = 95,
+	_103_Free_gift_in = 103,
+	_128_Shuffle_Powerup = 128,
+	_129_Create_50_matches = 129,
+	_130_Create_500_matches = 130,
+	_131_Score_10000 = 131,
+	_132_Score_20000 = 132,
+	_133_Score_50000 = 133,
+	_134_Score_100000 = 134,
+}

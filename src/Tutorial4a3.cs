@@ -1,0 +1,3 @@
+public class Tutorial4a3 : TutorialBase
+{
+}

@@ -1,0 +1,3 @@
+public class Tutorial4b1 : TutorialBase
+{
+}

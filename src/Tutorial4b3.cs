@@ -1,0 +1,3 @@
+public class Tutorial4b3 : TutorialBase
+{
+}

@@ -1,0 +1,13 @@
+// Stand-in for Unity's UnityEngine.RangeAttribute (engine not available here).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class RangeAttribute : Attribute
+    {
+        public readonly float min, max;
+
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
+}

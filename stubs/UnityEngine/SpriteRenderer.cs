@@ -1,0 +1,9 @@
+// Stand-in for Unity's UnityEngine.SpriteRenderer (engine not available here).
+namespace UnityEngine
+{
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's UnityEngine.SystemLanguage (engine not available here).
+namespace UnityEngine
+{
+    public enum SystemLanguage
+    {
+        Chinese = 6, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23,
+        Portuguese = 28, Russian = 30, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's UnityEngine.TextMesh (engine not available here).
+namespace UnityEngine
+{
+    public class TextMesh : Component
+    {
+        public string text;
+        public Color color = Color.white;
+    }
+}

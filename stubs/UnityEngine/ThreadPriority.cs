@@ -1,0 +1,5 @@
+// Stand-in for Unity's UnityEngine.ThreadPriority (engine not available here).
+namespace UnityEngine
+{
+    public enum ThreadPriority { Low = 0 }
+}

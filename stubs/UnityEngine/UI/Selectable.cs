@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.UI.Selectable (engine not available here).
+namespace UnityEngine.UI
+{
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+    }
+}
