@@ -928,9 +928,9 @@ public class GameLogic : MonoBehaviour
         {
             if ((int)BoardSlot.CurrentSelection.TileType == (int)TILE_TYPE.empty)
             {
-                if (DeckSlot.DeckSlotNormal.TileType == TILE_TYPE.com)    { QuestManager.Instance.blueUsed++; }
-                if (DeckSlot.DeckSlotNormal.TileType == TILE_TYPE.res)    { QuestManager.Instance.greenUsed++;  } 
-                if (DeckSlot.DeckSlotNormal.TileType == TILE_TYPE.ind)    { QuestManager.Instance.yellowUsed++; }
+                if (BoardSlot.CurrentSelection.UseDeckSlot.TileType == TILE_TYPE.com)    { QuestManager.Instance.blueUsed++; }
+                if (BoardSlot.CurrentSelection.UseDeckSlot.TileType == TILE_TYPE.res)    { QuestManager.Instance.greenUsed++;  } 
+                if (BoardSlot.CurrentSelection.UseDeckSlot.TileType == TILE_TYPE.ind)    { QuestManager.Instance.yellowUsed++; }
 
                 GameStateManager.UndoSaveCard = true;
                 GameStateManager.UndoDrawCard = false;
