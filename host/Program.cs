@@ -28,6 +28,7 @@ static class Program
     {
         int x, y;
         if (a[0] == "frames" && a.Length == 2 && int.TryParse(a[1], out x)) Engine.RunFrames(x);
+        else if (a[0] == "seed" && a.Length == 2 && int.TryParse(a[1], out x)) UnityEngine.Random.InitState(x);
         else if (a[0] == "tap" && a.Length == 3 && int.TryParse(a[1], out x) && int.TryParse(a[2], out y))
             Engine.Tap(Camera.main.WorldToScreenPoint(Board.boardInfo.boardSlots[x, y].transform.position));
         else if (a[0] == "tap" && a.Length == 2)
@@ -40,6 +41,9 @@ static class Program
         }
         else if (a[0] == "press" && a.Length >= 2 && a[1].Contains('.')) Press(a[1], a.Length > 2 ? string.Join(" ", a.Skip(2)) : null);
         else if (a[0] == "show" && a.Length == 1) Show();
+        else if (a[0] == "pause" && a.Length == 2) { Engine.Pause(a[1] == "on"); Engine.Frame(); }
+        else if (a[0] == "notify" && a.Length == 2) { NativeNotificationAgent.Click(new System.Collections.Generic.Dictionary<string, string> { { "id", a[1] } }); Engine.Frame(); }
+        else if (a[0] == "ads" && a.Length == 2) AdsorbAds.Available = a[1] == "on";
         else Console.WriteLine("unknown command: " + string.Join(" ", a));
     }
 
@@ -65,12 +69,20 @@ static class Program
         {
             BoardSlot[,] s = Board.boardInfo.boardSlots;
             for (int y = s.GetLength(1) - 1; y >= 0; y--)
-                Console.WriteLine(string.Join(" ", Enumerable.Range(0, s.GetLength(0)).Select(x => Tile(s[x, y].TileType, s[x, y].TileLevel).PadRight(5))).TrimEnd());
+                Console.WriteLine(string.Join(" ", Enumerable.Range(0, s.GetLength(0)).Select(x => (Tile(s[x, y].TileType, s[x, y].TileLevel) + (s[x, y].IsUFO ? "U" : s[x, y].IsFire ? "F" : "") + (s[x, y].CooldownTurn > 0 ? "" + s[x, y].CooldownTurn : "")).PadRight(5))).TrimEnd());
             foreach (var d in new[] { ("Normal", DeckSlot.DeckSlotNormal), ("Next", DeckSlot.DeckSlotNext), ("Parking", DeckSlot.DeckSlotParking), ("ParkingExtra", DeckSlot.DeckSlotParkingExtra) })
                 if (d.Item2) Console.WriteLine(d.Item1 + ": " + Tile(d.Item2.TileType, d.Item2.TileLevel) + (d.Item2.Unlocked ? "" : " (locked)"));
             Console.WriteLine("powerups: " + string.Join(" ", PowerUpSlot.Slots.Where(p => p).Select(p => p.name + "=" + p.RemainingPowerUps)));
             Console.WriteLine("score " + GameStat.Scores + " turn " + GameStat.Turns + " money " + GameStat.Money + " level " + GameStat.Levels);
+            Console.WriteLine("coins: " + string.Join(" ", CoinSpawner.Instance.Actives.Select(c => c.position.x + "," + c.position.y + " until turn " + c.killTurn)));
         }
+        GooglePlayManager gp = SA_Singleton<GooglePlayManager>.Instance;
+        Console.WriteLine("services: ads " + string.Join(",", AdsorbAds.Shown) + "; scores " + string.Join(",", gp.Submissions.Select(k => k.Key + "=" + k.Value))
+            + "; achievements " + string.Join(",", gp.Achievements) + "; notifications " + string.Join(",", NativeNotification.Scheduled.Select(n => n.id))
+            + "; events " + string.Join(",", Facebook.FB.AppEvents.Logged) + "; shared " + ShareManager.LastSharedImage);
+        if (SoundManager.Instance && SoundManager.Instance.BGMSourceMain.clip != null)
+            Console.WriteLine("music: " + SoundManager.Instance.BGMSourceMain.clip.name + (SoundManager.Instance.BGMSourceMain.isPlaying ? " playing" : " stopped")
+                + "; effects " + Engine.Objects().Count(o => o.name.StartsWith("Audio: ")));
         foreach (GameObject go in Engine.Objects())
         {
             Text t = go.activeInHierarchy ? go.GetComponent<Text>() : null;

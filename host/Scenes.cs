@@ -21,10 +21,10 @@ static class Scenes
         foreach (Type t in comps) parent.gameObject.AddComponent(t);
         return parent.gameObject;
     }
-    /// Empties fields that the scene leaves unset (placeholders would change the script's behaviour).
+    /// Empties fields that the scene leaves unset (placeholders would change the script's behaviour); their placeholder objects stay inactive.
     public static T Unset<T>(T c, params string[] fields) where T : Component
     {
-        foreach (string f in fields) typeof(T).GetField(f).SetValue(c, null);
+        foreach (string f in fields) { ((Component)Field(c, f)).gameObject.SetActive(false); typeof(T).GetField(f).SetValue(c, null); }
         return c;
     }
     /// Sets the named GameObject fields (all of them if none named) inactive, as the scene saves them.
@@ -33,6 +33,17 @@ static class Scenes
         foreach (var f in c.GetType().GetFields())
             if (f.FieldType == typeof(GameObject) && (fields.Length == 0 || Array.IndexOf(fields, f.Name) >= 0)) ((GameObject)f.GetValue(c)).SetActive(false);
     }
+    public static void Label(GameObject go, string text) { go.AddComponent<Text>().text = text; }
+    /// Gives the named GameObject fields a Text reading the field's name, as their button or panel shows.
+    public static void Labels(Component c, params string[] fields) { foreach (string f in fields) Label((GameObject)Field(c, f), f); }
+    /// Moves the named fields' objects (or arrays of them) under the root field's object.
+    public static void Inside(Component c, string root, params string[] fields)
+    {
+        foreach (string f in fields)
+            foreach (object o in Field(c, f) as Array ?? new[] { Field(c, f) })
+                (o is GameObject g ? g.transform : ((Component)o).transform).SetParent(((GameObject)Field(c, root)).transform, false);
+    }
+    static object Field(Component c, string f) { return c.GetType().GetField(f).GetValue(c); }
     public static T[] Many<T>(Component owner, string name, int n) where T : Component
     {
         T[] a = new T[n];
@@ -42,16 +53,31 @@ static class Scenes
 
     public static void Register()
     {
-        Engine.RegisterScene("Splash", () => { Camera(); Add<SplashScene>("SplashScene"); });
+        Engine.RegisterScene("Splash", () => { Camera(); Add<SplashScene>("SplashScene"); Engine.AddScript<PushNotificationHelper>(Add<NativeNotificationListener>("NativeNotificationListener").gameObject); });
         Engine.RegisterScene("AnimationScene", () => Camera());
         Engine.RegisterScene("Menu", () =>
         {
             Camera();
             Common();
-            Add<MainMenu>("MainMenu");
+            MainMenu mm = Add<MainMenu>("MainMenu");
+            Hidden(mm, "ChallengeLockPopup");
+            Label(mm.ChallengeLockPopup, "Unlocked at level 8");
+            LockedLevelToast toast = Add<LockedLevelToast>("LockedLevelToast");
+            Inside(toast, "Holder", "text", "textLevel");
+            foreach (var (mode, feature) in new[] { ("Blitz", UNLOCK_FEATURES.Mode_Blitz), ("Zen", UNLOCK_FEATURES.Mode_Zen), ("Arcade", UNLOCK_FEATURES.Mode_Arcade) })
+            {
+                GameObject b = Go(mode, mm.transform), locked = Go(mode + "Locked", b.transform);
+                b.AddComponent<Button>().onClick.AddListener(() => mm.OnButtonPressed(mode));
+                LockedLevelInfo info = locked.AddComponent<LockedLevelInfo>();
+                info.feature = feature;
+                locked.AddComponent<Button>().onClick.AddListener(() => toast.Show(info));
+            }
             Add<CityName>("CityName");
+            Add<MenuCheats>("MenuCheats");
             Add<PanelStats>("PanelStats");
-            Add<PanelAbout>("PanelAbout");
+            PanelAbout about = Add<PanelAbout>("PanelAbout");
+            Hidden(about, "Panel");
+            Label(about.Panel, "PanelAbout");
         });
         Engine.RegisterScene("GameSimple", Game);
     }
@@ -72,23 +98,36 @@ static class Scenes
         tp.prefab.AddComponent<TextMesh>();
         Engine.Fill(tp);
         Add<ToastManager>("ToastManager").ToastInfos = new ToastInfo[0];
-        Hidden(Add<PopUps>("PopUps"));
+        PopUps pop = Add<PopUps>("PopUps");
+        Hidden(pop);
+        Inside(pop, "PanelPowerupLocked", "PanelPowerupLockedText");
+        Inside(pop, "PanelCoins", "FreeGiftCoinCountText");
+        Inside(pop, "WatchVideoPopup", "RetryTimeLimitText", "RetryTimeLimitBar");
+        Labels(pop, "MoveableWarningPopup", "PowerupWarningPopup", "PanelTipCrane", "PanelTipHammer", "PanelTipShuffle");
         Add<ADS>("ADS");
+        if (!UnityEngine.Object.FindObjectOfType<IAPHelper>()) Add<DontDestrotOnLoad>("IAPHelper").gameObject.AddComponent<IAPHelper>();
         NewCityStore store = Go("NewCityStore").AddComponent<NewCityStore>();
         store.panel = Go("panel", store.transform);
         store.panel.SetActive(false);
         NewCityStorePanelThemes th = Go("panelThemes", store.panel.transform).AddComponent<NewCityStorePanelThemes>();
         th.themes = new List<THEME> { THEME.DEFAULT, THEME.WINTER, THEME.SPACE };
-        th.unlockTypes = new List<NewCityStorePanelThemes.UNLOCK_TYPE> { 0, 0, 0 };
+        th.unlockTypes = new List<NewCityStorePanelThemes.UNLOCK_TYPE> { 0, 0, NewCityStorePanelThemes.UNLOCK_TYPE.DAILY_CHALLENGE };
         th.sprites = new List<Sprite> { new Sprite(), new Sprite(), new Sprite() };
         th.fishEyes = Path(th.transform, "fishEyes", typeof(RectTransform), typeof(FishEyes)).GetComponent<FishEyes>();
         NewCityStorePanelDisasters di = Go("panelDisasters", store.panel.transform).AddComponent<NewCityStorePanelDisasters>();
         di.diasasters = new List<DISASTERS> { DISASTERS.METEOR, DISASTERS.DINO };
-        di.unlockTypes = new List<NewCityStorePanelDisasters.UNLOCK_TYPE> { 0, 0 };
+        di.unlockTypes = new List<NewCityStorePanelDisasters.UNLOCK_TYPE> { 0, NewCityStorePanelDisasters.UNLOCK_TYPE.SCORE_5000 };
         di.sprites = new List<Sprite> { new Sprite(), new Sprite() };
         di.fishEyes = Path(di.transform, "fishEyes", typeof(RectTransform), typeof(FishEyes)).GetComponent<FishEyes>();
         store.panelThemes = th; store.panelDisasters = di;
         Engine.Fill(th); Engine.Fill(di); Engine.Fill(th.fishEyes); Engine.Fill(di.fishEyes); Engine.Fill(store);
+        Inside(store, "panel", "TextScore", "TextLevel", "TextMoney");
+        Labels(th, "SetTry", "SetBuy", "SetOwn", "SetCurrent", "SetTryU", "SetBuyU");
+        Labels(di, "SetTry", "SetBuy", "SetOwn", "SetCurrent", "SetTryU", "SetBuyU");
+        foreach (var (name, eyes) in new[] { ("Themes", th.fishEyes), ("Disasters", di.fishEyes) })
+            foreach (int x in new[] { -2, 2 })
+                Go(name + (x < 0 ? "Prev" : "Next"), eyes.transform.parent).AddComponent<Button>().onClick.AddListener(() =>
+                    eyes.OnClick(new UnityEngine.EventSystems.PointerEventData { position = UnityEngine.Camera.main.WorldToScreenPoint(new Vector3(x, 0, 0)) }));
         CoinShop shop = Add<CoinShop>("CoinShop");
         shop.SlotCount = 5;
         shop.textCoins = Many<Text>(shop, "coins", 5);
@@ -96,26 +135,44 @@ static class Scenes
         shop.coins = new[] { 100, 250, 600, 1500, 4000 };
         shop.discounts = new[] { 0, 10, 20, 30, 40 };
         shop.price = new[] { 1, 2, 4, 8, 16 };
-        Add<MorePowerupUI>("MorePowerupUI");
-        Hidden(Add<PanelOptions>("PanelOptions"), "Panel");
+        Inside(shop, "Root", "textCoins", "textDiscounts");
+        Inside(Add<MorePowerupUI>("MorePowerupUI"), "Root", "titleText", "titleBody", "coinText", "costText");
+        PanelOptions opt = Add<PanelOptions>("PanelOptions");
+        Hidden(opt, "Panel");
+        Label(opt.Panel, "PanelOptions");
+        Inside(opt, "Panel", "toggleMusic", "toggleSound", "toggleNumbers", "toggleVibration");
+        foreach (ToggleUI t in opt.Panel.GetComponentsInChildren<ToggleUI>(true)) { Label(t.ButtonOn, t.name + " on"); Label(t.ButtonOff, t.name + " off"); }
         PanelHowToPlay how = Add<PanelHowToPlay>("PanelHowToPlay");
         how.markers = Many<Button>(how, "marker", 3);
         how.texts = Many<Button>(how, "text", 3);
         how.images = Many<Button>(how, "image", 3);
-        Hidden(Add<PanelFreeGift>("PanelFreeGift"), "Root");
-        Hidden(Add<PanelFreeGiftReminder>("PanelFreeGiftReminder"), "Root");
-        Hidden(Add<PanelRateGame>("PanelRateGame"), "Root");
-        Hidden(Add<PanelReviewPrompt>("PanelReviewPrompt"), "Root");
+        Label(how.Root, "PanelHowToPlay");
+        foreach (Component c in new Component[] { Add<PanelFreeGift>("PanelFreeGift"), Add<PanelReviewPrompt>("PanelReviewPrompt") })
+        {
+            Inside(c, "PanelCoins", "FreeGiftCoinCountText");
+            Inside(c, "Root", "PanelCoins", "PanelCrane", "PanelHammer", "PanelShuffle");
+            Labels(c, "PanelCrane", "PanelHammer", "PanelShuffle");
+            Label((GameObject)Field(c, "Root"), c.GetType().Name);
+            Hidden(c, "Root");
+        }
+        foreach (Component c in new Component[] { Add<PanelFreeGiftReminder>("PanelFreeGiftReminder"), Add<PanelRateGame>("PanelRateGame") })
+        {
+            Label((GameObject)Field(c, "Root"), c.GetType().Name);
+            Hidden(c, "Root");
+        }
         Hidden(Add<PanelRewardSuccess>("PanelRewardSuccess"), "Root");
-        Hidden(Add<PanelPopup>("PanelPopup"), "Panel");
+        PanelPopup popup = Add<PanelPopup>("PanelPopup");
+        Hidden(popup, "Panel");
+        Label(popup.Panel, popup.type.ToString());
         Add<ChallengeMenu>("ChallengeMenu");
+        Engine.AddScript<ChangeAnimation>(Path(Go("Fader").transform, "ChangeAnimation", typeof(RectTransform), typeof(Image)));
         Add<LevelUnlocksManager>("LevelUnlocksManager");
         QuestMenu qm = Add<QuestMenu>("QuestMenu");
         qm.DescriptionText = Many<Text>(qm, "desc", 3);
         qm.ProgressText = Many<Text>(qm, "progress", 3);
         qm.GoldText = Many<Text>(qm, "gold", 3);
         Add<UnlockRequirement>("UnlockRequirement");
-        Add<SimpleTutorial>("SimpleTutorial");
+        Hidden(Add<SimpleTutorial>("SimpleTutorial"));
     }
 
     static void Game()
@@ -173,7 +230,7 @@ static class Scenes
         Engine.Fill(tpv);
         HudManager hud = Add<HudManager>("HudManager");
         hud.ExtraUI = new Button[0];
-        hud.BlizCounters = new Text[0];
+        hud.BlizCounters = Many<Text>(hud, "BlitzCounter", 1);
         MatchCitySettings mcs = Add<MatchCitySettings>("MatchCitySettings");
         mcs.MaxTileHistory = 1;
         mcs.tileSettings = new[] {
@@ -185,7 +242,7 @@ static class Scenes
         Add<QuestManager>("QuestManager");
 
         TutorialWalkthrough tw = Go("TutorialWalkthrough").AddComponent<TutorialWalkthrough>();
-        tw.tutorialNew = Tutorial<TutorialNew>(tw, 24);
+        tw.tutorialNew = Tutorial<TutorialNew>(tw, 23);
         tw.tutorialLegacy = Tutorial<TutorialLegacy>(tw, 0);
         tw.tutorial4a1 = Tutorial<Tutorial4a1>(tw, 0);
         tw.tutorial4a2 = Tutorial<Tutorial4a2>(tw, 0);
@@ -201,10 +258,17 @@ static class Scenes
         Engine.AddScript<TutorialMisc>(misc);
 
         GameOverShareMenu share = Add<GameOverShareMenu>("GameOverShareMenu");
+        Inside(share, "panelShare", "textDate", "textHeader", "textBody", "textImageInfo", "textMisc");
         GameOverMenu over = Go("GameOverMenu").AddComponent<GameOverMenu>();
         over.PanelShare = share;
+        over.Panel = Go("Panel", over.transform);
+        over.Panel.AddComponent<FadeScript>();
         Engine.Fill(over);
+        over.confetteSpawner.NodePrefab.AddComponent<Image>();
+        over.confetteSpawner.CubeSprites = over.confetteSpawner.StraightSprites = new[] { new Sprite() };
+        Inside(over, "Panel", "Body", "ButtonRebuild", "ButtonDestroy", "ButtonEarnCoins", "ButtonFreeGift", "TipText", "TextBonus", "TextLevel", "BestScoreText", "FreeCoinTimerText", "BarPivot");
         Add<AdsorbAdsManager>("AdsorbAdsManager");
+        Add<ShareMenu>("ShareMenu");
     }
 
     static T Tutorial<T>(TutorialWalkthrough tw, int steps) where T : TutorialBase

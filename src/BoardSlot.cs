@@ -280,6 +280,7 @@ public class BoardSlot
             }
 
             GameStat.Scores += Points;
+            GameStat.PowerupScores += Points;
 
             // Unlock dinosaur theme at 5000 PTS
             if (GameStat.Scores >= 5000)

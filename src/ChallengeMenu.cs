@@ -125,7 +125,7 @@ public class ChallengeMenu : MonoBehaviour {
 				TryRewardMoney(GameStat.Scores);
 
 				DateTime timeKeyScc = DateTime.Now;
-				var rewardScTimeKey = timeKeyScc.DayOfYear + "__" + timeKeyScc.Year;
+				var rewardScTimeKey = "Notification_" + timeKeyScc.DayOfYear + "__" + timeKeyScc.Year;
 				var rewardedSucc = PlayerPrefs.GetInt(rewardScTimeKey, 0);
 				if (rewardedSucc != 0)
 				{
@@ -164,7 +164,7 @@ public class ChallengeMenu : MonoBehaviour {
 				TryRewardMoney(GameStat.NumberOfMatches);
 
 				DateTime timeKeyCR = DateTime.Now;
-				var rewardCRTimeKey = timeKeyCR.DayOfYear + "__" + timeKeyCR.Year;
+				var rewardCRTimeKey = "Notification_" + timeKeyCR.DayOfYear + "__" + timeKeyCR.Year;
 				var rewardedCR = PlayerPrefs.GetInt(rewardCRTimeKey, 0);
 				if (rewardedCR != 0)
 				{

@@ -388,7 +388,7 @@ public class GameLogic : MonoBehaviour
 
         // Toggles the power-up slot through its mouse-down handler, whether or not the power-up
         // was applied.
-        PowerUpSlot.CurrentSelection.MyOnMouseDown();
+        yield return Instance.StartCoroutine(PowerUpSlot.CurrentSelection.MyOnMouseDown());
         DeckSlot.DeckSlotNormal.UpdateRenderer();
 
         InApplyPowerUp = false;
@@ -1119,6 +1119,7 @@ public class GameLogic : MonoBehaviour
                 TryedShowingAds = false;
 
                 PostInstallEvent.LogCompleteTutorial();
+                LevelUnlocksManager.OnTutorialCompleted();
                 GameStat.AddExp(GameStat.Turns + GameStat.GetExtraExp());
                 // The residential bonus is a fraction of the score: with a score of 1000 and a
                 // bonus of 0.1, 100 is added before the best score is saved.

@@ -62,6 +62,7 @@ public class GameManager : MonoBehaviour
     {
         Instance = this;
         TextureManager.LoadTextures();
+        GameStat.LoadMoneyAndLevel();
 
         if (!MainMenu.IsChallenge && (MainMenu.SelectedMode == string.Empty || MainMenu.SelectedMode == "Normal"))
         {
@@ -149,10 +150,11 @@ public class GameManager : MonoBehaviour
         GameLogic.CheckLandmark();
         GameStateManager.AddState();
 
-        // The tutorial unlocks the parking and each power-up at its own step.
+        // The guided tutorial unlocks the parking and each power-up at its own step.
         DeckSlot.DeckSlotNormal.Unlocked = true;
-        if (!MatchCitySettings.IsTutorial)
+        if (mode != "TutorialA1")
         {
+            PopUps.TryShowPowerupTips();
             DeckSlot.DeckSlotParking.Unlocked = true;
             foreach (PowerUpSlot slot in PowerUpSlot.Slots)
             {
@@ -186,7 +188,7 @@ public class GameManager : MonoBehaviour
             StartCoroutine(PlayTurn());
         }
 
-        if (GameLogic.currentGameMode == GameModes.BLITZ && GameStat.ActiveGame && !GameLogic.InAnimation())
+        if (GameLogic.currentGameMode == GameModes.BLITZ && GameStat.ActiveGame && !InputManager.ShouldDisableInput())
         {
             GameStat.BlitzTimeRemaining -= Time.deltaTime;
             if (GameStat.BlitzTimeRemaining <= 0)

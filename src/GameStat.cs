@@ -175,11 +175,8 @@ public class GameStat
     public static void AddExp(int amount) {
         LastExp = Exp;
         Exp += amount;
-        // Computed once before the loop, so every level-up in one call subtracts the first level's
-        // requirement.
-        int reqexp = CalculateRequireExpForLevel(Levels);
-        while (Exp >= reqexp) {
-            Exp -= reqexp;
+        while (Exp >= CalculateRequireExpForLevel(Levels)) {
+            Exp -= CalculateRequireExpForLevel(Levels);
             Levels++;
             // Each level-up is saved and tracked one at a time inside the loop.
             PlayerPrefs.SetInt(UID_Level, Levels);

@@ -172,7 +172,7 @@ public class PowerUpSlot : MonoBehaviour
     {
         if (Unlocked)
         {
-            if (UNLOCKED_AT_START)
+            if (UNLOCKED_AT_START || MatchCitySettings.IsTutorial)
             {
                 if (RemainingPowerUps > 0)
                 {

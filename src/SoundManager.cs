@@ -264,6 +264,7 @@ public class SoundManager : MonoBehaviour
 	// Use this for initialization
 	public void Start () {
 		Debug.Log( "Facebook's Init() called");
+		StartCoroutine(PostInstallEvent.LogLogin());
 	}
 	
 	public void KillAllRequest()

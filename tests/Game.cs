@@ -16,7 +16,9 @@ static class Game
             registered = true;
         }
         Engine.Reset();
+        GameObjectSpawner.prefabs.Clear(); // its cached templates died with the reset
         PlayerPrefs.DeleteAll();
+        GameStat.Load();
         GameManager.Clear();
         LevelUnlocksManager.MarkFinish(LevelUnlocksManager.tutorialStr1);
         MainMenu.SelectedMode = mode;

@@ -1,0 +1,170 @@
+using UnityEngine;
+using Xunit;
+
+public class ProgressionTests
+{
+    /// <summary>
+    /// Fills the board with no three alike but (4,4), then places an unmatched tile there.
+    /// </summary>
+    static void PlayToEnd()
+    {
+        for (int x = 0; x < 5; x++)
+            for (int y = 0; y < 5; y++)
+                Game.Set(x, y, (TILE_TYPE)(1 + (x + y) % 3), 1);
+        Game.Slot(4, 4).Reset();
+        DeckSlot.DeckSlotNormal.TileType = TILE_TYPE.res;
+        DeckSlot.DeckSlotNormal.TileLevel = 1;
+        Game.Place(4, 4);
+    }
+
+    [Fact]
+    public void AFullBoardShowsTheGameOverMenuWithBonusExperienceAndALevelUp()
+    {
+        Game.Start("Normal");
+        GameStat.Scores = 1000;
+        GameStat.Exp = 48;
+
+        PlayToEnd();
+
+        GameOverMenu menu = GameOverMenu.Instance;
+        Assert.True(menu.IsVisible());
+        Assert.Equal(1020, GameStat.Scores);
+        Assert.StartsWith("Population: 1020\nYears in Office: 2", menu.Body.text);
+        Assert.Equal("2% Bonus", menu.TextBonus.text);
+        Assert.Equal("1020", menu.BestScoreText.text);
+        Assert.Equal(2, GameStat.Levels);
+        Assert.Equal(1, GameStat.Exp);
+        Assert.Equal(1, GameStat.GetGamePlayedTotal(0));
+        Assert.Equal(1, GameStat.GetGamePlayedMode(GameModes.NORMAL, 0));
+        Assert.False(menu.ButtonRebuild.gameObject.activeSelf);
+        Assert.NotEqual("", menu.TipText.text);
+    }
+
+    [Fact]
+    public void DestroyBreaksTheCityAndShowsTheNewspaperThenRebuildStartsANewGame()
+    {
+        Game.Start("Normal");
+        PlayToEnd();
+
+        GameOverMenu.Instance.OnButtonPressed("Destroy");
+        Engine.RunFrames(200);
+
+        Assert.Equal(25, Board.Instance.GetEmptySlotCount());
+        Assert.True(GameOverShareMenu.Instance.IsVisible());
+        Assert.Equal("The " + CityName.GetName() + " Journal", GameOverShareMenu.Instance.textHeader.text);
+        Assert.EndsWith("DESTROYED BY METEOR STRIKE", GameOverShareMenu.Instance.textBody.text);
+
+        GameOverMenu.Instance.OnButtonPressed("Open");
+        GameOverMenu.Instance.OnButtonPressed("Rebuild");
+        Engine.RunFrames(2);
+
+        Assert.True(GameStat.ActiveGame);
+        Assert.False(GameOverMenu.Instance.IsVisible());
+        Assert.Equal(2, GameStat.GetGamePlayedTotal(0));
+    }
+
+    [Fact]
+    public void AWatchedVideoLetsAMeteorClearSixTilesAndPlayGoOn()
+    {
+        Game.Start("Normal");
+        PlayToEnd();
+
+        GameOverMenu.Instance.OnButtonPressed("DestroySomeTiles");
+        PopUps.Instance.OnWatchVideoPopupClick(true);
+        ADS.Instance.EarnReward();
+        Engine.RunFrames(100);
+
+        Assert.Equal(6, Board.Instance.GetEmptySlotCount());
+        Assert.False(GameStat.GameOver);
+        Assert.True(GameStat.ActiveGame);
+        Assert.False(GameOverMenu.Instance.IsVisible());
+    }
+
+    [Fact]
+    public void AMadeLevel2BuildingPaysItsQuestOnceAndChainsTheLevel3Quest()
+    {
+        Game.Start("Normal");
+        Game.Empty();
+        Game.Set(0, 0, TILE_TYPE.res, 1);
+        Game.Set(1, 0, TILE_TYPE.res, 1);
+        DeckSlot.DeckSlotNormal.TileType = TILE_TYPE.res;
+        DeckSlot.DeckSlotNormal.TileLevel = 1;
+        int money = GameStat.Money;
+
+        Game.Place(2, 0);
+        Engine.RunFrames(30);
+
+        Assert.Equal(money + 5, GameStat.Money);
+        Assert.Equal(new[] { 1, 2, 4 }, QuestManager.Instance.ActiveQuest.ConvertAll(q => q.index).ToArray());
+    }
+
+    [Fact]
+    public void PanelStatsShowsTheGamesPlayedAndBestScoresStored()
+    {
+        Game.Start("Normal");
+        GameStat.Scores = 300;
+        PlayToEnd();
+        Engine.LoadScene("Menu");
+        Engine.RunFrames(2);
+
+        PanelStats stats = Object.FindObjectOfType<PanelStats>();
+        stats.OnButtonPressed("Open");
+
+        Assert.True(stats.Panel.activeSelf);
+        Assert.Equal("Games Played: 1", stats.tGamePlayed.text);
+        Assert.Equal("306", stats.tHighestNormal.text);
+        Assert.Equal("0", stats.tHighestArcade.text);
+    }
+
+    [Fact]
+    public void ALockedModeButtonShowsItsLevelInTheToast()
+    {
+        Game.Start("Normal");
+        Engine.LoadScene("Menu");
+        Engine.RunFrames(2);
+
+        GameObject.Find("BlitzLocked").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+
+        LockedLevelToast toast = Object.FindObjectOfType<LockedLevelToast>();
+        Assert.True(toast.Holder.activeSelf);
+        Assert.Equal("Reach level 8 to unlock!", toast.text.text);
+    }
+
+    [Fact]
+    public void ExperienceCarriesOverSeveralLevels()
+    {
+        Game.Start("Normal");
+        GameStat.Levels = 1;
+        GameStat.Exp = 0;
+
+        GameStat.AddExp(130);
+
+        Assert.Equal(3, GameStat.Levels);
+        Assert.Equal(5, GameStat.Exp);
+        Assert.Equal(3, GameStat.LoadLevel());
+    }
+
+    [Fact]
+    public void ABestScoreIsKeptOnlyWhenBeaten()
+    {
+        Game.Start("Normal");
+        GameStat.Scores = 500;
+        Assert.Equal(500, GameStat.GetHigestScoreMode(GameModes.NORMAL));
+        GameStat.Scores = 200;
+        Assert.Equal(500, GameStat.GetHigestScoreMode(GameModes.NORMAL));
+
+        UnlockRequirement.SetBestScore(GameModes.ARCADE, 500);
+        UnlockRequirement.SetBestScore(GameModes.ARCADE, 200);
+        Assert.Equal(500, UnlockRequirement.GetBestScore(GameModes.ARCADE));
+    }
+
+    [Fact]
+    public void AFeatureIsLockedBelowItsLevel()
+    {
+        Game.Start("Normal");
+        GameStat.Levels = 7;
+        Assert.False(LevelUnlocksManager.IsUnlocked(UNLOCK_FEATURES.Mode_Blitz));
+        GameStat.Levels = 8;
+        Assert.True(LevelUnlocksManager.IsUnlocked(UNLOCK_FEATURES.Mode_Blitz));
+    }
+}

@@ -1,0 +1,120 @@
+using UnityEngine;
+using Xunit;
+
+public class TurnRulesTests
+{
+    static void Deck(TILE_TYPE type, int level)
+    {
+        DeckSlot.DeckSlotNormal.TileType = type;
+        DeckSlot.DeckSlotNormal.TileLevel = level;
+    }
+
+    [Fact]
+    public void FourAlikeMergeIntoOneOnThePlacedCell()
+    {
+        Game.Start("Normal");
+        Game.Empty();
+        Game.Set(0, 0, TILE_TYPE.res, 1);
+        Game.Set(1, 0, TILE_TYPE.res, 1);
+        Game.Set(3, 0, TILE_TYPE.res, 1);
+        Deck(TILE_TYPE.res, 1);
+
+        Game.Place(2, 0);
+
+        Assert.Equal(2, Game.Slot(2, 0).TileLevel);
+        Assert.True(Game.Slot(0, 0).IsEmpty() && Game.Slot(1, 0).IsEmpty() && Game.Slot(3, 0).IsEmpty());
+        Assert.Equal(16, GameStat.Scores);
+    }
+
+    [Fact]
+    public void AMergeThatMakesThreeOfTheNextLevelMergesAgain()
+    {
+        Game.Start("Normal");
+        Game.Empty();
+        Game.Set(0, 0, TILE_TYPE.res, 1);
+        Game.Set(1, 0, TILE_TYPE.res, 1);
+        Game.Set(2, 1, TILE_TYPE.res, 2);
+        Game.Set(3, 0, TILE_TYPE.res, 2);
+        Deck(TILE_TYPE.res, 1);
+
+        Game.Place(2, 0);
+
+        Assert.Equal(3, Game.Slot(2, 0).TileLevel);
+        Assert.True(Game.Slot(2, 1).IsEmpty() && Game.Slot(3, 0).IsEmpty());
+        Assert.Equal(16 + 64, GameStat.Scores);
+    }
+
+    [Fact]
+    public void UnlikeLevelsOrTypesAndPairsDoNotMerge()
+    {
+        Game.Start("Normal");
+        Game.Empty();
+        Game.Set(1, 0, TILE_TYPE.res, 2);
+        Game.Set(3, 0, TILE_TYPE.com, 1);
+        Game.Set(2, 1, TILE_TYPE.res, 1);
+        Deck(TILE_TYPE.res, 1);
+
+        Game.Place(2, 0);
+
+        Assert.Equal(1, Game.Slot(2, 0).TileLevel);
+        Assert.Equal(2, Game.Slot(1, 0).TileLevel);
+        Assert.Equal(TILE_TYPE.com, Game.Slot(3, 0).TileType);
+        Assert.Equal(TILE_TYPE.res, Game.Slot(2, 1).TileType);
+        Assert.Equal(0, GameStat.Scores);
+    }
+
+    [Fact]
+    public void ParkingKeepsATileAndSwapsItWithTheCurrentOne()
+    {
+        Game.Start("Normal");
+        Deck(TILE_TYPE.ind, 2);
+        TILE_TYPE next = DeckSlot.DeckSlotNext.TileType;
+        Vector3 parking = Camera.main.WorldToScreenPoint(DeckSlot.DeckSlotParking.transform.position);
+
+        Engine.Tap(parking);
+        Assert.Equal(TILE_TYPE.ind, DeckSlot.DeckSlotParking.TileType);
+        Assert.Equal(next, DeckSlot.DeckSlotNormal.TileType);
+
+        Engine.Tap(parking);
+        Assert.Equal(TILE_TYPE.ind, DeckSlot.DeckSlotNormal.TileType);
+        Assert.Equal(2, DeckSlot.DeckSlotNormal.TileLevel);
+        Assert.Equal(next, DeckSlot.DeckSlotParking.TileType);
+    }
+
+    [Fact]
+    public void LandmarksOnTheBoardGiveTheirBonusAfterATurn()
+    {
+        Game.Start("Normal");
+        Assert.False(DeckSlot.DeckSlotParkingExtra.Unlocked);
+        Assert.Equal(100, GameStat.UsePowerUpChance);
+        Assert.Equal(1, MatchCitySettings.Instance.MaxTileHistory);
+        Game.Empty();
+        Game.Set(0, 4, TILE_TYPE.mall, 0);
+        Game.Set(1, 4, TILE_TYPE.skynet, 0);
+        Game.Set(2, 4, TILE_TYPE.hospital, 0);
+        Deck(TILE_TYPE.res, 1);
+
+        Game.Place(2, 0);
+
+        Assert.True(DeckSlot.DeckSlotParkingExtra.Unlocked);
+        Assert.Equal(70, GameStat.UsePowerUpChance);
+        Assert.Equal(5, MatchCitySettings.Instance.MaxTileHistory);
+    }
+
+    [Fact]
+    public void FillingTheBoardEndsTheGameAndShowsTheScore()
+    {
+        Game.Start("Normal");
+        for (int x = 0; x < 5; x++)
+            for (int y = 0; y < 5; y++)
+                Game.Set(x, y, (TILE_TYPE)(1 + (x + 2 * y) % 3), 0);
+        Game.Slot(4, 4).Reset();
+        Deck(TILE_TYPE.res, 3);
+
+        Game.Place(4, 4);
+
+        Assert.True(GameStat.GameOver);
+        Assert.True(GameOverMenu.Instance.Panel.activeSelf);
+        Assert.StartsWith("Population: 0", GameOverMenu.Instance.Body.text);
+    }
+}
