@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Runs the game scene: sets the selected mode up when the scene starts, then starts a turn when
@@ -15,8 +14,6 @@ public class GameManager : MonoBehaviour
     public static GameManager Instance;
 
     public Board Board;
-
-    static Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
 
     /// <summary>
     /// Forgets the slots of the scene being left; the next scene's slots register in Awake.
@@ -38,7 +35,7 @@ public class GameManager : MonoBehaviour
 
     public static Sprite GetNumSprite(TILE_TYPE type, int level)
     {
-        return GetSprite("Numbers/" + level);
+        return SkinManager.LoadSprite("Numbers/" + level);
     }
 
     /// <summary>
@@ -46,16 +43,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static Sprite GetTileSprite(int index)
     {
-        return GetSprite("Tiles/tile" + index);
-    }
-
-    static Sprite GetSprite(string path)
-    {
-        if (!sprites.ContainsKey(path))
-        {
-            sprites.Add(path, Resources.Load<Sprite>(path));
-        }
-        return sprites[path];
+        return SkinManager.LoadSprite("Tiles/tile" + index);
     }
 
     void Awake()

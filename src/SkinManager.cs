@@ -69,7 +69,7 @@ public class SkinManager : MonoBehaviour
         }
     }
 
-    static Sprite LoadSprite(string key)
+    public static Sprite LoadSprite(string key)
     {
         if (!uniqueSprites.ContainsKey(key))
         {

@@ -38,6 +38,21 @@ static class Game
         Slot(x, y).TileLevel = level;
     }
 
+    public static void Deck(TILE_TYPE type, int level)
+    {
+        DeckSlot.DeckSlotNormal.TileType = type;
+        DeckSlot.DeckSlotNormal.TileLevel = level;
+    }
+
+    /// <summary>
+    /// What a tap on a UI button does: its OnClick, then the frames that follow.
+    /// </summary>
+    public static void Click(Component button, int frames = 2)
+    {
+        button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Engine.RunFrames(frames);
+    }
+
     public static void Empty()
     {
         foreach (BoardSlot s in Board.boardInfo.boardSlots) s.Reset();

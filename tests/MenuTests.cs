@@ -113,8 +113,7 @@ public class MenuTests
         Game.Empty();
         Game.Set(0, 0, TILE_TYPE.res, 1);
         Game.Set(1, 0, TILE_TYPE.res, 1);
-        DeckSlot.DeckSlotNormal.TileType = TILE_TYPE.res;
-        DeckSlot.DeckSlotNormal.TileLevel = 1;
+        Game.Deck(TILE_TYPE.res, 1);
         GameStat.Scores = 4990;
         Game.Place(2, 0);
         NewCityStore.Instance.OnButtonPressed("Open");

@@ -11,12 +11,6 @@ public class ModeTests
         return Board.boardInfo.boardSlots.Cast<BoardSlot>().ToArray();
     }
 
-    static void Deck(TILE_TYPE type, int level)
-    {
-        DeckSlot.DeckSlotNormal.TileType = type;
-        DeckSlot.DeckSlotNormal.TileLevel = level;
-    }
-
     [Fact]
     public void ArcadeHasMountainsAndLandsAUfoOnAnEmptyCellAtItsTurn()
     {
@@ -25,11 +19,11 @@ public class ModeTests
         Assert.Contains(Slots(), s => s.TileType == TILE_TYPE.mountain);
         Game.Empty();
         GameLogic.NextArcadeDisaster = 3;
-        Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.res, 1);
         Game.Place(0, 0);
         Assert.DoesNotContain(Slots(), s => s.IsUFO);
 
-        Deck(TILE_TYPE.com, 1);
+        Game.Deck(TILE_TYPE.com, 1);
         Game.Place(4, 4);
 
         BoardSlot ufo = Slots().Single(s => s.IsUFO);
@@ -48,12 +42,12 @@ public class ModeTests
         Game.Slot(4, 4).StartFire();
         Game.Slot(4, 4).ShowCooldown(2);
 
-        Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.res, 1);
         Game.Place(0, 0);
         Assert.Equal(1, Game.Slot(4, 4).CooldownTurn);
         Assert.Equal(TILE_TYPE.ind, Game.Slot(4, 4).TileType);
 
-        Deck(TILE_TYPE.com, 1);
+        Game.Deck(TILE_TYPE.com, 1);
         Game.Place(0, 2);
         Assert.True(Game.Slot(4, 4).IsEmpty());
     }
@@ -66,7 +60,7 @@ public class ModeTests
         Engine.RunFrames(90);
         Assert.True(GameStat.BlitzTimeRemaining < 3.1f);
         Game.Empty();
-        Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.res, 1);
         Game.Place(0, 0);
         Assert.True(GameStat.BlitzTimeRemaining > 3.5f);
         Assert.False(GameStat.GameOver);

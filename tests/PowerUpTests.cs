@@ -6,7 +6,7 @@ using Xunit;
 public class PowerUpTests
 {
     /// Starts a Normal game for a player of this level whose tutorials and power-up tips are done.
-    public static void Start(int level)
+    internal static void Start(int level)
     {
         Game.Start("Normal");
         PlayerPrefs.SetInt("__llleeevveeelll__", level);
@@ -20,17 +20,11 @@ public class PowerUpTests
         Game.Empty();
     }
 
-    public static PowerUpSlot Slot(POWER_UP_TYPE type) { return PowerUpSlot.GetSlot(type); }
+    internal static PowerUpSlot Slot(POWER_UP_TYPE type) { return PowerUpSlot.GetSlot(type); }
 
-    public static void Press(Component c)
+    internal static void Use(POWER_UP_TYPE type, int x, int y)
     {
-        c.GetComponent<Button>().onClick.Invoke();
-        Engine.RunFrames(2);
-    }
-
-    public static void Use(POWER_UP_TYPE type, int x, int y)
-    {
-        Press(Slot(type));
+        Game.Click(Slot(type));
         Game.Tap(x, y);
         Engine.RunFrames(60);
     }
@@ -59,7 +53,7 @@ public class PowerUpTests
         Game.Set(1, 0, TILE_TYPE.res, 1);
         Game.Set(2, 1, TILE_TYPE.ind, 1);
 
-        Press(Slot(POWER_UP_TYPE.POWER_UP_STAR));
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_STAR));
         Game.Place(2, 0);
 
         Assert.Equal(TILE_TYPE.res, Game.Slot(2, 0).TileType);
@@ -89,7 +83,7 @@ public class PowerUpTests
         Game.Set(4, 4, TILE_TYPE.res, 1);
         Game.Set(2, 2, TILE_TYPE.mountain, 0);
 
-        Press(Slot(POWER_UP_TYPE.POWER_UP_SHUFFLE));
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_SHUFFLE));
         Engine.RunFrames(90);
 
         BoardSlot[] res = Board.boardInfo.boardSlots.Cast<BoardSlot>().Where(s => s.TileType == TILE_TYPE.res).ToArray();
@@ -104,20 +98,20 @@ public class PowerUpTests
     public void PowerUpIsRefusedBelowItsLevelOrAtThePerGameLimitAndDeselectedByASecondPress()
     {
         Start(1);
-        Press(Slot(POWER_UP_TYPE.POWER_UP_CRANE));
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_CRANE));
         Assert.Null(PowerUpSlot.CurrentSelection);
         Assert.True(PopUps.Instance.PanelPowerupLocked.activeSelf);
 
         PowerUpSlot bulldozer = Slot(POWER_UP_TYPE.POWER_UP_BULLDOZER);
-        Press(bulldozer);
+        Game.Click(bulldozer);
         Assert.Same(bulldozer, PowerUpSlot.CurrentSelection);
-        Press(bulldozer);
+        Game.Click(bulldozer);
         Assert.Null(PowerUpSlot.CurrentSelection);
 
         Game.Set(1, 1, TILE_TYPE.ind, 1);
         Use(POWER_UP_TYPE.POWER_UP_BULLDOZER, 1, 1);
         PopUps.Instance.PowerupWarningPopup.SetActive(false);
-        Press(bulldozer);
+        Game.Click(bulldozer);
         Assert.Null(PowerUpSlot.CurrentSelection);
         Assert.True(PopUps.Instance.PowerupWarningPopup.activeSelf);
         Assert.Equal(1, bulldozer.RemainingPowerUps);
@@ -146,7 +140,7 @@ public class PowerUpTests
         PowerUpSlot crane = Slot(POWER_UP_TYPE.POWER_UP_CRANE);
         crane.RemainingPowerUps = 0;
 
-        Press(crane);
+        Game.Click(crane);
         Assert.True(MorePowerupUI.Instance.IsVisible());
         MorePowerupUI.Instance.OnButtonPressed("Coins");
 
@@ -163,7 +157,7 @@ public class PowerUpTests
         shuffle.RemainingPowerUps = 0;
         GameStat.AddMoney(-50);
 
-        Press(shuffle);
+        Game.Click(shuffle);
         MorePowerupUI.Instance.OnButtonPressed("Coins");
 
         Assert.Equal(150, GameStat.Money);

@@ -12,8 +12,7 @@ public class ProgressionTests
             for (int y = 0; y < 5; y++)
                 Game.Set(x, y, (TILE_TYPE)(1 + (x + y) % 3), 1);
         Game.Slot(4, 4).Reset();
-        DeckSlot.DeckSlotNormal.TileType = TILE_TYPE.res;
-        DeckSlot.DeckSlotNormal.TileLevel = 1;
+        Game.Deck(TILE_TYPE.res, 1);
         Game.Place(4, 4);
     }
 
@@ -87,8 +86,7 @@ public class ProgressionTests
         Game.Empty();
         Game.Set(0, 0, TILE_TYPE.res, 1);
         Game.Set(1, 0, TILE_TYPE.res, 1);
-        DeckSlot.DeckSlotNormal.TileType = TILE_TYPE.res;
-        DeckSlot.DeckSlotNormal.TileLevel = 1;
+        Game.Deck(TILE_TYPE.res, 1);
         int money = GameStat.Money;
 
         Game.Place(2, 0);

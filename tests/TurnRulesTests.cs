@@ -3,12 +3,6 @@ using Xunit;
 
 public class TurnRulesTests
 {
-    static void Deck(TILE_TYPE type, int level)
-    {
-        DeckSlot.DeckSlotNormal.TileType = type;
-        DeckSlot.DeckSlotNormal.TileLevel = level;
-    }
-
     [Fact]
     public void FourAlikeMergeIntoOneOnThePlacedCell()
     {
@@ -17,7 +11,7 @@ public class TurnRulesTests
         Game.Set(0, 0, TILE_TYPE.res, 1);
         Game.Set(1, 0, TILE_TYPE.res, 1);
         Game.Set(3, 0, TILE_TYPE.res, 1);
-        Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.res, 1);
 
         Game.Place(2, 0);
 
@@ -35,7 +29,7 @@ public class TurnRulesTests
         Game.Set(1, 0, TILE_TYPE.res, 1);
         Game.Set(2, 1, TILE_TYPE.res, 2);
         Game.Set(3, 0, TILE_TYPE.res, 2);
-        Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.res, 1);
 
         Game.Place(2, 0);
 
@@ -52,7 +46,7 @@ public class TurnRulesTests
         Game.Set(1, 0, TILE_TYPE.res, 2);
         Game.Set(3, 0, TILE_TYPE.com, 1);
         Game.Set(2, 1, TILE_TYPE.res, 1);
-        Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.res, 1);
 
         Game.Place(2, 0);
 
@@ -67,7 +61,7 @@ public class TurnRulesTests
     public void ParkingKeepsATileAndSwapsItWithTheCurrentOne()
     {
         Game.Start("Normal");
-        Deck(TILE_TYPE.ind, 2);
+        Game.Deck(TILE_TYPE.ind, 2);
         TILE_TYPE next = DeckSlot.DeckSlotNext.TileType;
         Vector3 parking = Camera.main.WorldToScreenPoint(DeckSlot.DeckSlotParking.transform.position);
 
@@ -92,7 +86,7 @@ public class TurnRulesTests
         Game.Set(0, 4, TILE_TYPE.mall, 0);
         Game.Set(1, 4, TILE_TYPE.skynet, 0);
         Game.Set(2, 4, TILE_TYPE.hospital, 0);
-        Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.res, 1);
 
         Game.Place(2, 0);
 
@@ -109,7 +103,7 @@ public class TurnRulesTests
             for (int y = 0; y < 5; y++)
                 Game.Set(x, y, (TILE_TYPE)(1 + (x + 2 * y) % 3), 0);
         Game.Slot(4, 4).Reset();
-        Deck(TILE_TYPE.res, 3);
+        Game.Deck(TILE_TYPE.res, 3);
 
         Game.Place(4, 4);
 

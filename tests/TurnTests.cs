@@ -9,8 +9,7 @@ public class TurnTests
         Game.Empty();
         Game.Set(0, 0, TILE_TYPE.res, 1);
         Game.Set(1, 0, TILE_TYPE.res, 1);
-        DeckSlot.DeckSlotNormal.TileType = TILE_TYPE.res;
-        DeckSlot.DeckSlotNormal.TileLevel = 1;
+        Game.Deck(TILE_TYPE.res, 1);
         TILE_TYPE nextType = DeckSlot.DeckSlotNext.TileType;
 
         Game.Place(2, 0);

@@ -10,7 +10,6 @@ public class TutorialTests
 
     static void Tap(Component c) { Engine.Tap(Camera.main.WorldToScreenPoint(c.transform.position)); Engine.RunFrames(60); }
 
-    static void Press(Component c) { c.GetComponent<Button>().onClick.Invoke(); Engine.RunFrames(60); }
 
     static PowerUpSlot Slot(POWER_UP_TYPE type) { return PowerUpSlot.GetSlot(type); }
 
@@ -39,22 +38,22 @@ public class TutorialTests
     public void GuidedFirstGameIsPlayedThroughAllStepsAndMarkedFinished()
     {
         PlayToCrane();
-        Press(Slot(POWER_UP_TYPE.POWER_UP_CRANE));
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_CRANE), 60);
         Tap(5, 1);
         Tap(1, 4);
         Assert.Equal(TILE_TYPE.ind, Game.Slot(1, 4).TileType);
         Assert.Equal(3, Game.Slot(1, 4).TileLevel);
         PlayUntil(13);
-        Press(Slot(POWER_UP_TYPE.POWER_UP_STAR));
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_STAR), 60);
         Tap(DeckSlot.DeckSlotNormal);
         PlayUntil(16);
         Assert.True(DeckSlot.DeckSlotParking.Unlocked);
         Tap(DeckSlot.DeckSlotParking);
         PlayUntil(18);
-        Press(Slot(POWER_UP_TYPE.POWER_UP_SHUFFLE));
-        Press(UndoButton.Instance);
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_SHUFFLE), 60);
+        Game.Click(UndoButton.Instance, 60);
         PlayUntil(21);
-        Press(Slot(POWER_UP_TYPE.POWER_UP_BULLDOZER));
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_BULLDOZER), 60);
         PlayUntil(23);
 
         Assert.False(MatchCitySettings.IsTutorial);
@@ -80,7 +79,7 @@ public class TutorialTests
         PlayToCrane();
         Assert.True(Slot(POWER_UP_TYPE.POWER_UP_CRANE).Unlocked);
         Assert.False(Slot(POWER_UP_TYPE.POWER_UP_STAR).Unlocked);
-        Press(Slot(POWER_UP_TYPE.POWER_UP_STAR));
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_STAR), 60);
         Tap(2, 2);
         Assert.Equal(9, W.TutorialProgress);
         Assert.Null(PowerUpSlot.CurrentSelection);
@@ -141,7 +140,7 @@ public class TutorialTests
         PopUps.Instance.OnButtonPressedOk();
         Assert.True(SimpleTutorial.IsVisible());
         int money = GameStat.Money;
-        Press(Slot(POWER_UP_TYPE.POWER_UP_CRANE));
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_CRANE), 60);
         Assert.Equal(money + 300, GameStat.Money);
         MorePowerupUI.Instance.OnButtonPressed("Coins");
         Engine.RunFrames(2);

@@ -5,13 +5,7 @@ public class UndoTests
 {
     static void Undo()
     {
-        PowerUpTests.Press(UndoButton.Instance);
-    }
-
-    static void Deck(TILE_TYPE type, int level)
-    {
-        DeckSlot.DeckSlotNormal.TileType = type;
-        DeckSlot.DeckSlotNormal.TileLevel = level;
+        Game.Click(UndoButton.Instance);
     }
 
     [Fact]
@@ -20,7 +14,7 @@ public class UndoTests
         PowerUpTests.Start(10);
         Game.Set(0, 0, TILE_TYPE.res, 1);
         Game.Set(1, 0, TILE_TYPE.res, 1);
-        Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.res, 1);
         Game.Place(2, 0);
         TILE_TYPE deck = DeckSlot.DeckSlotNormal.TileType;
         PowerUpTests.Use(POWER_UP_TYPE.POWER_UP_BULLDOZER, 2, 0);
@@ -39,9 +33,9 @@ public class UndoTests
     public void UndoGoesBackOneTurnOrFiveWithAHospital()
     {
         PowerUpTests.Start(10);
-        Deck(TILE_TYPE.ind, 1);
+        Game.Deck(TILE_TYPE.ind, 1);
         Game.Place(0, 0);
-        Deck(TILE_TYPE.com, 1);
+        Game.Deck(TILE_TYPE.com, 1);
         Game.Place(4, 4);
         Undo();
         Undo();
@@ -49,9 +43,9 @@ public class UndoTests
         Assert.Equal(TILE_TYPE.ind, Game.Slot(0, 0).TileType);
 
         Game.Set(2, 2, TILE_TYPE.hospital, 0);
-        Deck(TILE_TYPE.com, 1);
+        Game.Deck(TILE_TYPE.com, 1);
         Game.Place(4, 4);
-        Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.res, 1);
         Game.Place(4, 0);
         Undo();
         Undo();
@@ -64,12 +58,12 @@ public class UndoTests
     {
         PowerUpTests.Start(10);
         CoinSpawner.Instance.NextCoinSpawnTurn = 2;
-        Deck(TILE_TYPE.ind, 1);
+        Game.Deck(TILE_TYPE.ind, 1);
         Game.Place(0, 0);
         Point coin = CoinSpawner.Instance.Actives[0].position;
         Assert.Equal(5, CoinSpawner.Instance.Actives[0].killTurn);
 
-        Deck(TILE_TYPE.com, 1);
+        Game.Deck(TILE_TYPE.com, 1);
         Game.Place(coin.x, coin.y);
         Assert.Equal(201, GameStat.Money);
         Assert.Empty(CoinSpawner.Instance.Actives);
@@ -84,7 +78,7 @@ public class UndoTests
     {
         PowerUpTests.Start(10);
         CoinSpawner.Instance.NextCoinSpawnTurn = 2;
-        Deck(TILE_TYPE.ind, 1);
+        Game.Deck(TILE_TYPE.ind, 1);
         Game.Place(0, 0);
         Point coin = CoinSpawner.Instance.Actives[0].position;
         Game.Set(coin.x, coin.y, TILE_TYPE.mountain, 0);
