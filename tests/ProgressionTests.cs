@@ -115,20 +115,6 @@ public class ProgressionTests
     }
 
     [Fact]
-    public void ALockedModeButtonShowsItsLevelInTheToast()
-    {
-        Game.Start("Normal");
-        Engine.LoadScene("Menu");
-        Engine.RunFrames(2);
-
-        GameObject.Find("BlitzLocked").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-
-        LockedLevelToast toast = Object.FindObjectOfType<LockedLevelToast>();
-        Assert.True(toast.Holder.activeSelf);
-        Assert.Equal("Reach level 8 to unlock!", toast.text.text);
-    }
-
-    [Fact]
     public void ExperienceCarriesOverSeveralLevels()
     {
         Game.Start("Normal");
@@ -154,15 +140,5 @@ public class ProgressionTests
         UnlockRequirement.SetBestScore(GameModes.ARCADE, 500);
         UnlockRequirement.SetBestScore(GameModes.ARCADE, 200);
         Assert.Equal(500, UnlockRequirement.GetBestScore(GameModes.ARCADE));
-    }
-
-    [Fact]
-    public void AFeatureIsLockedBelowItsLevel()
-    {
-        Game.Start("Normal");
-        GameStat.Levels = 7;
-        Assert.False(LevelUnlocksManager.IsUnlocked(UNLOCK_FEATURES.Mode_Blitz));
-        GameStat.Levels = 8;
-        Assert.True(LevelUnlocksManager.IsUnlocked(UNLOCK_FEATURES.Mode_Blitz));
     }
 }

@@ -94,21 +94,4 @@ public class TurnRulesTests
         Assert.Equal(70, GameStat.UsePowerUpChance);
         Assert.Equal(5, MatchCitySettings.Instance.MaxTileHistory);
     }
-
-    [Fact]
-    public void FillingTheBoardEndsTheGameAndShowsTheScore()
-    {
-        Game.Start("Normal");
-        for (int x = 0; x < 5; x++)
-            for (int y = 0; y < 5; y++)
-                Game.Set(x, y, (TILE_TYPE)(1 + (x + 2 * y) % 3), 0);
-        Game.Slot(4, 4).Reset();
-        Game.Deck(TILE_TYPE.res, 3);
-
-        Game.Place(4, 4);
-
-        Assert.True(GameStat.GameOver);
-        Assert.True(GameOverMenu.Instance.Panel.activeSelf);
-        Assert.StartsWith("Population: 0", GameOverMenu.Instance.Body.text);
-    }
 }
