@@ -164,7 +164,7 @@ static class Scenes
         PanelPopup popup = Add<PanelPopup>("PanelPopup");
         Hidden(popup, "Panel");
         Label(popup.Panel, popup.type.ToString());
-        Add<ChallengeMenu>("ChallengeMenu");
+        Inside(Add<ChallengeMenu>("ChallengeMenu"), "Root", "textEndTimer", "textGameMode", "textReward", "textGoal_Create", "textStatus_Create", "textGoal_Score", "textStatus_Score");
         Engine.AddScript<ChangeAnimation>(Path(Go("Fader").transform, "ChangeAnimation", typeof(RectTransform), typeof(Image)));
         Add<LevelUnlocksManager>("LevelUnlocksManager");
         QuestMenu qm = Add<QuestMenu>("QuestMenu");
