@@ -252,8 +252,7 @@ public class MenuTests
         Menu();
         CityName city = Object.FindObjectOfType<CityName>();
         city.OnClick();
-        TouchScreenKeyboard keyboard = (TouchScreenKeyboard)typeof(CityName).GetField("tsk", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(city);
-        keyboard.text = new string('a', 80);
+        TouchScreenKeyboard.Type(new string('a', 80));
         Engine.RunFrames(1);
         Assert.Equal(new string('a', 70), Text("cityName"));
         Assert.Equal(new string('a', 70), CityName.GetName());
