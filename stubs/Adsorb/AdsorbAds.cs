@@ -19,10 +19,7 @@ public class AdsorbAds : MonoBehaviour
 
     public static void ShowNeutralAd()
     {
-        if (Show("neutral"))
-            Later(() => { Raise(AdsorbEvents.adsorbOnNeutralRewardGranted, "neutral"); Raise(AdsorbEvents.adsorbOnNeutralRewardedAdDismissed, "neutral"); });
-        else
-            Later(() => Raise(AdsorbEvents.adsorbOnNeutralRewardedAdFailed, "neutral"));
+        ShowRewarded("neutral", AdsorbEvents.adsorbOnNeutralRewardGranted, AdsorbEvents.adsorbOnNeutralRewardedAdDismissed, AdsorbEvents.adsorbOnNeutralRewardedAdFailed);
     }
 
     public static void LoadHelperAd(string title, string message, string reward, string button, bool autoShow)
@@ -32,10 +29,7 @@ public class AdsorbAds : MonoBehaviour
 
     public static void ShowHelperAd()
     {
-        if (Show("helper"))
-            Later(() => { Raise(AdsorbEvents.adsorbOnHelperRewardGranted, "helper"); Raise(AdsorbEvents.adsorbOnHelperRewardedAdDismissed, "helper"); });
-        else
-            Later(() => Raise(AdsorbEvents.adsorbOnHelperRewardedAdFailed, "helper"));
+        ShowRewarded("helper", AdsorbEvents.adsorbOnHelperRewardGranted, AdsorbEvents.adsorbOnHelperRewardedAdDismissed, AdsorbEvents.adsorbOnHelperRewardedAdFailed);
     }
 
     public static void LoadSuccessAd(string title, string message, bool autoShow)
@@ -45,16 +39,21 @@ public class AdsorbAds : MonoBehaviour
 
     public static void ShowSuccessAd()
     {
-        if (Show("success"))
-            Later(() => { Raise(AdsorbEvents.adsorbOnSuccessRewardGranted, "success"); Raise(AdsorbEvents.adsorbOnSuccessRewardedAdDismissed, "success"); });
-        else
-            Later(() => Raise(AdsorbEvents.adsorbOnSuccessRewardedAdFailed, "success"));
+        ShowRewarded("success", AdsorbEvents.adsorbOnSuccessRewardGranted, AdsorbEvents.adsorbOnSuccessRewardedAdDismissed, AdsorbEvents.adsorbOnSuccessRewardedAdFailed);
     }
 
     public static void ShowInterstitialAd()
     {
         bool ok = Show("interstitial");
         Later(() => { Action a = ok ? AdsorbEvents.adsorbOnInterstitialAdDismissed : AdsorbEvents.adsorbOnInterstitialAdFailed; if (a != null) a(); });
+    }
+
+    private static void ShowRewarded(string kind, Action<string> granted, Action<string> dismissed, Action<string> failed)
+    {
+        if (Show(kind))
+            Later(() => { Raise(granted, kind); Raise(dismissed, kind); });
+        else
+            Later(() => Raise(failed, kind));
     }
 
     private static bool Show(string kind)
