@@ -74,6 +74,11 @@ public class GameManager : MonoBehaviour
         GameStat.Reset();
         GameStateManager.Reset();
 
+        SoundManager.JunkBox.Clear();
+        SoundManager.JunkBox.Add(SoundManager.Instance.BGM_GAME_1);
+        SoundManager.JunkBox.Add(SoundManager.Instance.BGM_GAME_2);
+        SoundManager.PlayJunkBox();
+
         DeckSlot.DrawType = DeckSlot.DRAW_TYPE.RANDOM;
         if (MatchCitySettings.IsTutorial) DeckSlot.DrawType = DeckSlot.DRAW_TYPE.EASY;
         if (GameLogic.currentGameMode == GameModes.POCKETGAMER) DeckSlot.DrawType = DeckSlot.DRAW_TYPE.POCKET_GAMER;

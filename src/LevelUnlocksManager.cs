@@ -17,7 +17,7 @@ public class LevelUnlocksManager : MonoBehaviour
 	public static string tutorialStr4 = "_Finished_tutorial_4_";
 	public static bool FinishedTutorialA1()
 	{
-		return IsFinished(tutorialStr0);
+		return IsFinished(GameManager.IS_FULL_GAME ? tutorialStr1 : tutorialStr0);
 	}
 	public static bool IsFinished(string str)
 	{

@@ -291,7 +291,7 @@ public class TutorialNew : TutorialBase
                 turnTillNormal = GameStat.Turns + 5;
             }
 
-            if (GameStat.Turns > turnTillNormal && DeckSlot.DrawType == DeckSlot.DRAW_TYPE.EASY)
+            if (turnTillNormal != -1 && GameStat.Turns > turnTillNormal && DeckSlot.DrawType == DeckSlot.DRAW_TYPE.EASY)
             {
                 DeckSlot.DrawType = DeckSlot.DRAW_TYPE.MEDIUM;
             }

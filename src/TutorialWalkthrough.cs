@@ -67,12 +67,12 @@ public class TutorialWalkthrough : MonoBehaviour
     }
     #region other functions
     /// <summary>
-    /// Input stays off after the first step; each step enables only what it needs.
+    /// Input is turned off before the first step; each step enables only what it needs.
     /// </summary>
     public void StartTutorial()
     {
-        ShowNextStep();
         InputManager.SetEnabledAllInput(false, true);
+        ShowNextStep();
     }
     /// <summary>
     /// Requirements are cleared after ShowNextStep, so the next step's conditions must be set after

@@ -236,5 +236,8 @@ public class ServiceTests
         Engine.RunFrames(5);
         Assert.True(music.isPlaying);
         Assert.True(Engine.Objects().Count(o => o.name.StartsWith("Audio: ")) > effects);
+        Game.Start("Normal");
+        Engine.RunFrames(5);
+        Assert.Equal("BGM_GAME_1", SoundManager.Instance.BGMSourceMain.clip.name);
     }
 }

@@ -96,15 +96,34 @@ public class TutorialTests
     }
 
     [Fact]
-    public void LaterTutorialStartsOnItsBoardAndDeckAndIsMarkedFinished()
+    public void AFinishedGuidedGameSendsTheNextStartToTheMenu()
     {
-        Game.Start("TutorialB2");
-        Assert.Equal(TILE_TYPE.com, Game.Slot(0, 0).TileType);
-        Assert.Equal(2, Game.Slot(0, 0).TileLevel);
-        Assert.Equal(TILE_TYPE.res, DeckSlot.DeckSlotNormal.TileType);
-        Assert.Equal(2, DeckSlot.DeckSlotNormal.TileLevel);
-        Assert.True(LevelUnlocksManager.IsFinished(LevelUnlocksManager.tutorialStr2));
+        Game.Start("TutorialA1");
+        GameLogic.MarkGameOver();
+        Engine.LoadScene("Splash");
+        Engine.RunFrames(70);
+        Assert.Equal("Menu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void TheGuidedGameDrawsEasyUntilStep12()
+    {
+        Game.Start("TutorialA1");
+        Engine.RunFrames(30);
+        Assert.Equal(DeckSlot.DRAW_TYPE.EASY, DeckSlot.DrawType);
+    }
+
+    [Fact]
+    public void LaterTutorialStartsOnItsBoardAndDeckIsMarkedFinishedAndPlays()
+    {
+        Game.Start("TutorialB3");
+        Assert.True(LevelUnlocksManager.IsFinished(LevelUnlocksManager.tutorialStr3));
         Assert.True(DeckSlot.DeckSlotParking.Unlocked);
+        TILE_TYPE type = DeckSlot.DeckSlotNormal.TileType;
+        Assert.True(Game.Slot(0, 0).IsEmpty());
+        Game.Place(0, 0);
+        Assert.Equal(type, Game.Slot(0, 0).TileType);
+        Assert.Equal(2, GameStat.Turns);
     }
 
     [Fact]
