@@ -58,8 +58,8 @@ static class Scenes
         Engine.RegisterScene("Menu", () =>
         {
             Camera();
+            MainMenu mm = Add<MainMenu>("MainMenu"); // its Awake runs first, as the scene's script order has it
             Common();
-            MainMenu mm = Add<MainMenu>("MainMenu");
             Hidden(mm, "ChallengeLockPopup");
             Label(mm.ChallengeLockPopup, "Unlocked at level 8");
             LockedLevelToast toast = Add<LockedLevelToast>("LockedLevelToast");

@@ -29,7 +29,7 @@ public class SplashScene : MonoBehaviour
             // above the unlock level and from 17:00 local time.
             if(IsPushedChallenge)
             {
-                if(GameStat.Levels >= MainMenu.CHALLENGE_UNLOCK_LEVEL)
+                if(GameStat.LoadLevel() >= MainMenu.CHALLENGE_UNLOCK_LEVEL)
                 {
                     DateTime now = DateTime.Now;
 

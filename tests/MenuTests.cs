@@ -55,6 +55,17 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheMenuAfterAChallengeGameShowsNoChallengePanel()
+    {
+        Game.Start("Normal");
+        MainMenu.IsChallenge = true;
+        PanelOptions.Instance.OnButtonPressed("NewGame");
+        Engine.RunFrames(2);
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.False(ChallengeMenu.Instance.IsVisible());
+    }
+
+    [Fact]
     public void AModeIsLockedBelowItsLevelAndOpenFromIt()
     {
         Menu();

@@ -169,14 +169,30 @@ public class ServiceTests
     }
 
     [Fact]
-    public void TappingAGiftReminderOpensTheFreeGiftAndAChallengeReminderGoesThroughTheSplashToTheGame()
+    public void TappingAGiftReminderOpensTheFreeGiftAndAChallengeReminderStartsTheDaysChallenge()
     {
         Begin();
-        Engine.LoadScene("Splash");
-        Engine.RunFrames(1);
-        NativeNotificationAgent.Click(new Dictionary<string, string> { { "id", "7" } });
-        Engine.RunFrames(70);
+        PlayerPrefs.SetInt("__llleeevveeelll__", MainMenu.CHALLENGE_UNLOCK_LEVEL);
+        string zone = System.Environment.GetEnvironmentVariable("TZ");
+        // A zone where it is 20:00 now: the challenge opens at 17:00 local time.
+        int offset = (20 - System.DateTime.UtcNow.Hour + 36) % 24 - 12;
+        System.Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + System.Math.Abs(offset));
+        System.TimeZoneInfo.ClearCachedData();
+        try
+        {
+            Engine.LoadScene("Splash");
+            Engine.RunFrames(1);
+            NativeNotificationAgent.Click(new Dictionary<string, string> { { "id", "7" } });
+            Engine.RunFrames(70);
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("TZ", zone);
+            System.TimeZoneInfo.ClearCachedData();
+        }
         Assert.Equal("GameSimple", Application.loadedLevelName);
+        Assert.True(MainMenu.IsChallenge);
+        Assert.True(ChallengeMenu.Instance.IsVisible());
         SplashScene.IsPushedChallenge = false;
 
         NativeNotificationAgent.Click(new Dictionary<string, string> { { "id", "1" } });
