@@ -6,7 +6,6 @@ using UnityEngine;
 public class TSHelper
 {
     public static bool VibrationOn = true;
-    public static int LastEffect = -1;
 
     public static void Play(int id)
     {
@@ -14,12 +13,10 @@ public class TSHelper
         {
             return;
         }
-        LastEffect = id;
         Handheld.Vibrate();
     }
 
     public static void StopAll()
     {
-        LastEffect = -1;
     }
 }

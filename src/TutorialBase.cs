@@ -8,14 +8,45 @@ public class TutorialBase : MonoBehaviour
 {
     public GameObject[] TutorialSteps;
 
-    protected TutorialWalkthrough walkthrough { get { return TutorialWalkthrough.Instance; } }
+    protected TutorialWalkthrough walkthrough
+    {
+        get { return TutorialWalkthrough.Instance; }
+    }
 
-    protected int TutorialProgress { get { return walkthrough.TutorialProgress; } }
-    protected Point RequiredSpot { get { return walkthrough.RequiredSpot; } set { walkthrough.RequiredSpot = value; } }
-    protected bool RequiredParking { get { return walkthrough.RequiredParking; } set { walkthrough.RequiredParking = value; } }
-    protected bool RequiredUndo { get { return walkthrough.RequiredUndo; } set { walkthrough.RequiredUndo = value; } }
-    protected int ProgressAtTurn { get { return walkthrough.ProgressAtTurn; } set { walkthrough.ProgressAtTurn = value; } }
-    protected PowerUpSlot RequestPowerUpSlot { get { return walkthrough.RequestPowerUpSlot; } set { walkthrough.RequestPowerUpSlot = value; } }
+    protected int TutorialProgress
+    {
+        get { return walkthrough.TutorialProgress; }
+    }
+
+    protected Point RequiredSpot
+    {
+        get { return walkthrough.RequiredSpot; }
+        set { walkthrough.RequiredSpot = value; }
+    }
+
+    protected bool RequiredParking
+    {
+        get { return walkthrough.RequiredParking; }
+        set { walkthrough.RequiredParking = value; }
+    }
+
+    protected bool RequiredUndo
+    {
+        get { return walkthrough.RequiredUndo; }
+        set { walkthrough.RequiredUndo = value; }
+    }
+
+    protected int ProgressAtTurn
+    {
+        get { return walkthrough.ProgressAtTurn; }
+        set { walkthrough.ProgressAtTurn = value; }
+    }
+
+    protected PowerUpSlot RequestPowerUpSlot
+    {
+        get { return walkthrough.RequestPowerUpSlot; }
+        set { walkthrough.RequestPowerUpSlot = value; }
+    }
 
     /// <summary>
     /// Sets up the step the walkthrough has just moved to.

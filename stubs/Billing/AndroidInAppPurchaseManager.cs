@@ -1,6 +1,5 @@
 // Stand-in for the Android Native plugin's AndroidInAppPurchaseManager (Google Play billing not available here).
 using System;
-using System.Collections.Generic;
 
 /// <summary>An unpaid store: setup succeeds, purchases fail, only owned items consume.</summary>
 public class AndroidInAppPurchaseManager
@@ -10,12 +9,10 @@ public class AndroidInAppPurchaseManager
     public static event Action<BillingResult> ActionBillingSetupFinished;
     public static event Action<BillingResult> ActionRetrieveProducsFinished;
 
-    private readonly List<string> products = new List<string>();
     public AndroidInventory Inventory = new AndroidInventory();
 
     public void AddProduct(string sku)
     {
-        if (!products.Contains(sku)) products.Add(sku);
     }
 
     public void LoadStore(string key)

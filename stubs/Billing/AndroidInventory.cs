@@ -1,7 +1,7 @@
 // Stand-in for the Android Native plugin's AndroidInventory (SDK not available here).
 using System.Collections.Generic;
 
-/// <summary>What the player owns: nothing, unless a test marked it.</summary>
+/// <summary>What the player owns: nothing, since no purchase succeeds.</summary>
 public class AndroidInventory
 {
     internal static readonly HashSet<string> Owned = new HashSet<string>();
@@ -9,11 +9,5 @@ public class AndroidInventory
     public bool IsProductPurchased(string sku)
     {
         return Owned.Contains(sku);
-    }
-
-    /// <summary>Tests only: makes the store report sku as owned.</summary>
-    public static void MarkPurchasedForTest(string sku)
-    {
-        Owned.Add(sku);
     }
 }

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// <summary>Keeps scores and achievements in memory.</summary>
 public class GooglePlayManager
 {
-    public readonly Dictionary<string, long> BestScores = new Dictionary<string, long>();
     public readonly List<KeyValuePair<string, long>> Submissions = new List<KeyValuePair<string, long>>();
     public readonly List<string> Achievements = new List<string>();
 
@@ -17,8 +16,6 @@ public class GooglePlayManager
     public void SubmitScore(string leaderboardId, long score)
     {
         Submissions.Add(new KeyValuePair<string, long>(leaderboardId, score));
-        long best;
-        if (!BestScores.TryGetValue(leaderboardId, out best) || score > best) BestScores[leaderboardId] = score;
     }
 
     public void UnlockAchievementById(string id)

@@ -394,7 +394,6 @@ namespace UnityEngine
         public static void PointerDown(Vector3 screenPos) { Input.pendingDown = screenPos; }
         public static void PointerUp() { Input.pendingUp = true; }
         public static void Tap(Vector3 screenPos) { PointerDown(screenPos); Frame(); PointerUp(); Frame(); }
-        public static void KeyDown(KeyCode key) { Input.pendingKeys.Add(key); }
 
         public static void Pause(bool paused)
         {

@@ -41,7 +41,6 @@ namespace UnityEngine
             activeSelfField = value;
             Engine.ActiveChanged(this, was);
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -63,8 +62,6 @@ namespace UnityEngine
         }
         public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
         public Component[] GetComponents(Type type) { return components.FindAll(c => type.IsInstanceOfType(c)).ToArray(); }
-        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-        public Component GetComponentInChildren(Type type) { Component[] a = GetComponentsInChildren(type, false); return a.Length > 0 ? a[0] : null; }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
@@ -77,12 +74,6 @@ namespace UnityEngine
             if (!inactive && !t.gameObject.activeSelfField) return;
             r.AddRange(t.gameObject.GetComponents(type));
             foreach (Transform c in t.children) Collect(c, type, inactive, r);
-        }
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = transform; t != null; t = t.parent) { Component c = t.gameObject.GetComponent(type); if (c != null) return c; }
-            return null;
         }
         static T[] Cast<T>(Component[] a) { return Array.ConvertAll(a, c => (T)(object)c); }
 
@@ -99,14 +90,6 @@ namespace UnityEngine
                 if (i < 0 && (!path.StartsWith("/") || t == null)) return go;
             }
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> r = new List<GameObject>();
-            foreach (GameObject go in Engine.Objects()) if (go.activeInHierarchy && go.tag == tag) r.Add(go);
-            return r.ToArray();
         }
     }
 }

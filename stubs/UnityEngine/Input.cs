@@ -1,18 +1,16 @@
 // Stand-in for Unity's UnityEngine.Input and Touch (engine not available here).
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// What the host set for this frame: one pointer (mouse button 0 and one touch) and keys pressed.
+    /// What the host set for this frame: one pointer (mouse button 0 and one touch); no key is pressed.
     public static class Input
     {
         internal static Vector3? pendingDown;
         internal static bool pendingUp, down, up, held;
-        internal static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetButton(string buttonName) { return false; }
         public static int touchCount { get { return held || up ? 1 : 0; } }
         public static Touch[] touches
@@ -24,10 +22,9 @@ namespace UnityEngine
         {
             if (pendingDown != null) { mousePosition = pendingDown.Value; held = down = true; pendingDown = null; }
             if (pendingUp) { held = false; up = true; pendingUp = false; }
-            keys.UnionWith(pendingKeys); pendingKeys.Clear();
         }
-        internal static void EndFrame() { down = up = false; keys.Clear(); }
-        internal static void Clear() { EndFrame(); held = pendingUp = false; pendingDown = null; pendingKeys.Clear(); mousePosition = Vector3.zero; }
+        internal static void EndFrame() { down = up = false; }
+        internal static void Clear() { EndFrame(); held = pendingUp = false; pendingDown = null; mousePosition = Vector3.zero; }
     }
 
     public struct Touch
