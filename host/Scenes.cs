@@ -132,9 +132,10 @@ static class Scenes
         shop.SlotCount = 5;
         shop.textCoins = Many<Text>(shop, "coins", 5);
         shop.textDiscounts = Many<Text>(shop, "discount", 5);
-        shop.coins = new[] { 100, 250, 600, 1500, 4000 };
-        shop.discounts = new[] { 0, 10, 20, 30, 40 };
-        shop.price = new[] { 1, 2, 4, 8, 16 };
+        // What IAPHelper.OnProductConsumed pays and logs as spent for each SKU; the saving is against the smallest pack's rate.
+        shop.coins = new[] { 200, 530, 1150, 2450, 6500 };
+        shop.discounts = new[] { 0, 6, 13, 18, 23 };
+        shop.price = new[] { 2, 5, 10, 20, 50 };
         Inside(shop, "Root", "textCoins", "textDiscounts");
         Inside(Add<MorePowerupUI>("MorePowerupUI"), "Root", "titleText", "titleBody", "coinText", "costText");
         PanelOptions opt = Add<PanelOptions>("PanelOptions");

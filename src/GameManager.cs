@@ -202,6 +202,5 @@ public class GameManager : MonoBehaviour
         yield return StartCoroutine(GameLogic.MainLogic());
         TileManager.UpdateRenderer();
         GameLogic.CheckLandmark();
-        PowerUpRewardManager.Check();
     }
 }

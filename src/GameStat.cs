@@ -52,6 +52,7 @@ public class GameStat
 
     public static void ProgressTurn() {
         Turns++;
+        PowerUpRewardManager.Check();
         MixPanelHelper.TrackTutorialTurnStarted();
         MixPanelHelper.GetTotalTurns(1);
     }

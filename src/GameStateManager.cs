@@ -268,9 +268,9 @@ public class GameStateManager
 
             for (int i = 0; i < PowerUpSlot.Slots.Count; i++)
             {
-                // A changed count means the power-up was used in the undone turn, so its use
-                // counter is taken back.
-                if (PowerUpSlot.Slots[i].RemainingPowerUps != currentState.PowerUpCounts[i])
+                // A lower count means the power-up was used in the undone turn, so its use
+                // counter is taken back; a score reward raises it and is no use.
+                if (PowerUpSlot.Slots[i].RemainingPowerUps < currentState.PowerUpCounts[i])
                 {
                     PowerUpSlot.Slots[i].UsedCounter--;
                 }

@@ -24,6 +24,7 @@ public class ShareManager
 
     public static void OnButtonPressed_Share()
     {
+        IsCityCompeteShare = true;
         Instance.Share(GetShareText(), null);
     }
 

@@ -167,17 +167,23 @@ public class PowerUpTests
     }
 
     [Fact]
-    public void ScoreMilestoneGivesOnePowerUp()
+    public void ScoreMilestoneGivesOnePowerUpThatUndoTakesBackOnlyWithItsTurn()
     {
         Start(10);
-        Game.Set(0, 0, TILE_TYPE.res, 2);
-        Game.Set(1, 0, TILE_TYPE.res, 2);
-        DeckSlot.DeckSlotNormal.TileType = TILE_TYPE.res;
-        DeckSlot.DeckSlotNormal.TileLevel = 2;
-
-        Game.Place(2, 0);
-
-        Assert.Equal(64, GameStat.Scores);
-        Assert.Equal(9, PowerUpSlot.Slots.Sum(s => s.RemainingPowerUps));
+        for (int i = 0; i < 2; i++)
+        {
+            Game.Empty();
+            Game.Set(0, 0, TILE_TYPE.res, 2);
+            Game.Set(1, 0, TILE_TYPE.res, 2);
+            Game.Deck(TILE_TYPE.res, 2);
+            Game.Place(2, 0);
+            Assert.Equal(64, GameStat.Scores);
+            Assert.Equal(9, PowerUpSlot.Slots.Sum(s => s.RemainingPowerUps));
+            // The reward's own turn undone takes it back; the next turn undone keeps it.
+            if (i == 1) Game.Place(4, 4);
+            Game.Click(UndoButton.Instance);
+            Assert.Equal(8 + i, PowerUpSlot.Slots.Sum(s => s.RemainingPowerUps));
+            Assert.All(PowerUpSlot.Slots, s => Assert.Equal(0, s.UsedCounter));
+        }
     }
 }

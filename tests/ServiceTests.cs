@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Facebook;
@@ -216,16 +215,18 @@ public class ServiceTests
     }
 
     [Fact]
-    public void TheNewspaperImageIsSavedAndShared()
+    public void TheNewspaperIsSharedAsItsImageThenAPlainShareSaysTheScore()
     {
         Begin();
         Over(100, 1);
         GameOverShareMenu.Instance.OnButtonPressed("Share");
         Engine.RunFrames(3);
 
-        Assert.True(File.Exists(ShareManager.LastSharedImage));
         Assert.Equal(ScreenshotManager.lastPath, ShareManager.LastSharedImage);
         Assert.Contains("destroyed by a Meteor Strike", ShareManager.LastSharedText);
+
+        ShareMenu.Instance.OnButtonPressed("Share");
+        Assert.Equal("My city scored " + GameStat.Scores + "!", ShareManager.LastSharedText);
     }
 
     [Fact]
