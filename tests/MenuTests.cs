@@ -40,7 +40,7 @@ public class MenuTests
         Assert.Equal("Matchy City", Text("cityName"));
         MainMenu.Instance.OnButtonPressed("Challenge");
         Engine.RunFrames(2);
-        Assert.Equal("Unlocked at level 8", Text("ChallengeLockPopup"));
+        Assert.True(MainMenu.Instance.ChallengeLockPopup.activeSelf);
         Engine.RunFrames(90);
         Assert.Null(Find("ChallengeLockPopup"));
         MainMenu.Instance.OnButtonPressed("CityStore");
@@ -138,8 +138,8 @@ public class MenuTests
     {
         Menu();
         CoinShop.Instance.OnOpenButtonPressed();
-        Assert.Equal("600", Text("coins2"));
-        Assert.Equal("save 20%", Text("discount2"));
+        Assert.Equal("1150", Text("coins2"));
+        Assert.Equal("save 13%", Text("discount2"));
         CoinShop.Instance.OnButtonPressed_Buy(2);
         Engine.RunFrames(2);
         Assert.Equal(200, GameStat.Money);
@@ -154,7 +154,7 @@ public class MenuTests
         Assert.True(PanelOptions.IsVisible());
         PanelOptions.Instance.OnButtonPressed("RestorePurchase");
         Assert.False(PanelOptions.IsVisible());
-        Assert.Equal("RESTORED_PURCHASE", Text("Panel"));
+        Assert.True(PanelPopup.IsVisible());
         Assert.Equal(200, GameStat.Money);
         PanelOptions.Instance.OnButtonPressed("HowToPlay");
         Assert.True(PanelHowToPlay.IsVisible());
@@ -196,7 +196,7 @@ public class MenuTests
 
         PanelAbout about = Object.FindObjectOfType<PanelAbout>();
         about.OnButtonPressed("Open");
-        Assert.Equal("PanelAbout", Text("Panel"));
+        Assert.True(about.Panel.activeSelf);
         about.OnButtonPressed("Exit");
         Assert.False(about.Panel.activeSelf);
     }

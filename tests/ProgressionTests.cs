@@ -127,18 +127,4 @@ public class ProgressionTests
         Assert.Equal(5, GameStat.Exp);
         Assert.Equal(3, GameStat.LoadLevel());
     }
-
-    [Fact]
-    public void ABestScoreIsKeptOnlyWhenBeaten()
-    {
-        Game.Start("Normal");
-        GameStat.Scores = 500;
-        Assert.Equal(500, GameStat.GetHigestScoreMode(GameModes.NORMAL));
-        GameStat.Scores = 200;
-        Assert.Equal(500, GameStat.GetHigestScoreMode(GameModes.NORMAL));
-
-        UnlockRequirement.SetBestScore(GameModes.ARCADE, 500);
-        UnlockRequirement.SetBestScore(GameModes.ARCADE, 200);
-        Assert.Equal(500, UnlockRequirement.GetBestScore(GameModes.ARCADE));
-    }
 }

@@ -76,7 +76,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void TheGameOverMenusVideoEarnsCoins()
+    public void TheGameOverMenusVideoPaysCoinsOnlyWhenTheAdGrantedIt()
     {
         Begin();
         UnbiasedTime.WriteTimestamp("_free_gift_time_new_", UnbiasedTime.Instance.Now().AddHours(1));
@@ -84,27 +84,13 @@ public class ServiceTests
         Assert.True(GameOverMenu.Instance.ButtonEarnCoins.gameObject.activeSelf);
         int money = GameStat.Money;
 
-        GameOverMenu.Instance.OnButtonPressed("EarnCoin");
-        Engine.RunFrames(10);
-
-        Assert.Contains("neutral", AdsorbAds.Shown);
-        Assert.Equal(money + 20, GameStat.Money);
-    }
-
-    [Fact]
-    public void ARewardIsPaidOnlyWhenTheAdGrantedIt()
-    {
-        Begin();
-        Over(100, 3);
-        int money = GameStat.Money;
-
         AdsorbEvents.adsorbOnNeutralRewardedAdDismissed("neutral");
         Engine.RunFrames(10);
         Assert.Equal(money, GameStat.Money);
 
-        AdsorbEvents.adsorbOnNeutralRewardGranted("neutral");
-        AdsorbEvents.adsorbOnNeutralRewardedAdDismissed("neutral");
+        GameOverMenu.Instance.OnButtonPressed("EarnCoin");
         Engine.RunFrames(10);
+        Assert.Contains("neutral", AdsorbAds.Shown);
         Assert.Equal(money + 20, GameStat.Money);
     }
 

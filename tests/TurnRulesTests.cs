@@ -4,20 +4,23 @@ using Xunit;
 public class TurnRulesTests
 {
     [Fact]
-    public void FourAlikeMergeIntoOneOnThePlacedCell()
+    public void ATilePlacedFromParkingCountsItsOwnColourForTheQuests()
     {
         Game.Start("Normal");
         Game.Empty();
-        Game.Set(0, 0, TILE_TYPE.res, 1);
-        Game.Set(1, 0, TILE_TYPE.res, 1);
-        Game.Set(3, 0, TILE_TYPE.res, 1);
-        Game.Deck(TILE_TYPE.res, 1);
+        Game.Deck(TILE_TYPE.ind, 1);
+        DeckSlot.DeckSlotParking.TileType = TILE_TYPE.com;
+        DeckSlot.DeckSlotParking.TileLevel = 1;
+        int blue = QuestManager.Instance.blueUsed, yellow = QuestManager.Instance.yellowUsed;
 
-        Game.Place(2, 0);
+        // The cell is chosen while the parking tile is dragged.
+        DeckSlot.DeckSlotParking.IsDragging = true;
+        Game.Slot(2, 2).MyOnMouseUp();
+        Engine.RunFrames(60);
 
-        Assert.Equal(2, Game.Slot(2, 0).TileLevel);
-        Assert.True(Game.Slot(0, 0).IsEmpty() && Game.Slot(1, 0).IsEmpty() && Game.Slot(3, 0).IsEmpty());
-        Assert.Equal(16, GameStat.Scores);
+        Assert.Equal(TILE_TYPE.com, Game.Slot(2, 2).TileType);
+        Assert.Equal(blue + 1, QuestManager.Instance.blueUsed);
+        Assert.Equal(yellow, QuestManager.Instance.yellowUsed);
     }
 
     [Fact]
