@@ -44,6 +44,7 @@ static class Program
         else if (a[0] == "pause" && a.Length == 2) { Engine.Pause(a[1] == "on"); Engine.Frame(); }
         else if (a[0] == "notify" && a.Length == 2) { NativeNotificationAgent.Click(new System.Collections.Generic.Dictionary<string, string> { { "id", a[1] } }); Engine.Frame(); }
         else if (a[0] == "ads" && a.Length == 2) AdsorbAds.Available = a[1] == "on";
+        else if (a[0] == "key" && a.Length == 2 && Enum.TryParse(a[1], out KeyCode key)) Engine.Key(key);
         else if (a[0] == "type" && a.Length >= 2 && TouchScreenKeyboard.Current != null) { TouchScreenKeyboard.Type(string.Join(" ", a.Skip(1))); Engine.Frame(); }
         else Console.WriteLine("unknown command: " + string.Join(" ", a));
     }

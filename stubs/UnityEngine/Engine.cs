@@ -394,6 +394,7 @@ namespace UnityEngine
         public static void PointerDown(Vector3 screenPos) { Input.pendingDown = screenPos; }
         public static void PointerUp() { Input.pendingUp = true; }
         public static void Tap(Vector3 screenPos) { PointerDown(screenPos); Frame(); PointerUp(); Frame(); }
+        public static void Key(KeyCode key) { Input.pendingKey = key; Frame(); }
 
         public static void Pause(bool paused)
         {
