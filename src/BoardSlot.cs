@@ -468,7 +468,7 @@ public class BoardSlot
         else if (TileType == TILE_TYPE.hospital)
         {
             // Hospital
-            TextureManager.SetTexture(ImageRenderer, "Landmark/Mall");
+            TextureManager.SetTexture(ImageRenderer, "Landmark/Hospital");
             ImageRenderer.material.color = Color.white;
         }
         else if (TileType == TILE_TYPE.mountain)

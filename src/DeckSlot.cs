@@ -515,7 +515,7 @@ public class DeckSlot : MonoBehaviour
 		}
 		else if (TileType == TILE_TYPE.hospital)
 		{
-			TextureManager.SetTexture(imageRenderer, "Landmark/Mall");
+			TextureManager.SetTexture(imageRenderer, "Landmark/Hospital");
 			imageRenderer.material.color = Color.white;
 			
 			var tranparency = new Color(0, 0, 0, 0);    // Default color

@@ -685,7 +685,8 @@ public class GameLogic : MonoBehaviour
 
     /// <summary>
     /// Destroys every eligible tile at the end of the game, at 0.1s each. A screenshot is captured
-    /// once, after 75% of the meteors have spawned: with 8 targets, that happens when i reaches 7.
+    /// once, after 75% of the meteors have spawned: with 8 targets, that happens when i reaches 7;
+    /// with four or fewer, at the last one.
     /// </summary>
     public static IEnumerator DistasterMeteor()
     {
@@ -705,7 +706,7 @@ public class GameLogic : MonoBehaviour
             meteor.gameObject.transform.localEulerAngles = new Vector3(0, 0, Random.Range(-30f, 30f));
             meteor.boardSlot = targets[i];
 
-            if (i > targets.Count*0.75f && !screenyflag)
+            if ((i > targets.Count*0.75f || i == targets.Count - 1) && !screenyflag)
             {
                 screenyflag = true;
                 yield return new WaitForEndOfFrame();

@@ -37,16 +37,15 @@ public class UndoButton : MonoBehaviour {
 		
 		PopUps.HideWarnings ();
 		
-		// Tutorial progress is advanced before the animation check, so it still advances while a
-		// move animates.
-		if(TutorialWalkthrough.Instance.RequiredUndo)
-		{
-			TutorialWalkthrough.Instance.Progress();
-		}
-		
 		if( GameLogic.InAnimation() ) 
 		{
 			return;
+		}
+		
+		// Tutorial progress is advanced only for a press that requests the undo.
+		if(TutorialWalkthrough.Instance.RequiredUndo)
+		{
+			TutorialWalkthrough.Instance.Progress();
 		}
 
 		// Only a flag; the undo is carried out elsewhere.

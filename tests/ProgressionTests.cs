@@ -60,6 +60,17 @@ public class ProgressionTests
         Assert.True(GameStat.ActiveGame);
         Assert.False(GameOverMenu.Instance.IsVisible());
         Assert.Equal(2, GameStat.GetGamePlayedTotal(0));
+
+        // A city of two tiles still gets its picture taken for the newspaper.
+        Texture picture = GameOverShareMenu.Instance.ren.material.mainTexture;
+        Game.Empty();
+        Game.Set(0, 0, TILE_TYPE.res, 1);
+        Game.Set(2, 2, TILE_TYPE.com, 1);
+        GameOverMenu.Instance.OnButtonPressed("ForcedGG");
+        GameOverMenu.Instance.OnButtonPressed("Destroy");
+        Engine.RunFrames(200);
+        Assert.Equal(25, Board.Instance.GetEmptySlotCount());
+        Assert.NotSame(picture, GameOverShareMenu.Instance.ren.material.mainTexture);
     }
 
     [Fact]

@@ -96,5 +96,13 @@ public class TurnRulesTests
         Assert.True(DeckSlot.DeckSlotParkingExtra.Unlocked);
         Assert.Equal(70, GameStat.UsePowerUpChance);
         Assert.Equal(5, MatchCitySettings.Instance.MaxTileHistory);
+        Assert.Equal("Hospital", Texture(Game.Slot(2, 4)));
+        Game.Deck(TILE_TYPE.hospital, 0);
+        Assert.Equal("Hospital", Texture(DeckSlot.DeckSlotNormal));
+    }
+
+    static string Texture(Component slot)
+    {
+        return slot.transform.Find("Drag/Image").GetComponent<Renderer>().material.mainTexture.name;
     }
 }

@@ -50,8 +50,13 @@ public class TutorialTests
         Assert.True(DeckSlot.DeckSlotParking.Unlocked);
         Tap(DeckSlot.DeckSlotParking);
         PlayUntil(18);
-        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_SHUFFLE), 60);
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_SHUFFLE), 5);
+        // An undo pressed while the shuffle still moves the tiles is ignored, step and all.
         Game.Click(UndoButton.Instance, 60);
+        Assert.Equal(19, W.TutorialProgress);
+        int turns = GameStat.Turns;
+        Game.Click(UndoButton.Instance, 60);
+        Assert.Equal(turns - 1, GameStat.Turns);
         PlayUntil(21);
         Game.Click(Slot(POWER_UP_TYPE.POWER_UP_BULLDOZER), 60);
         PlayUntil(23);
