@@ -55,13 +55,13 @@ public class CityName : MonoBehaviour
             {
                 if (tsk.done == true)
                 {
-                    //! Ensures that we do not save an empty string
+                    //! Ensures that we do not save an empty string; the label shows the saved name
                     if (tsk.text.Length > 0)
                     {
                         name = tsk.text;
                         SaveName(tsk.text);
-                        SetName(name);
                     }
+                    SetName(name);
                     // Clearing the keyboard reference ends this edit, whether or not a name was
                     // saved.
                     tsk = null;
@@ -69,8 +69,7 @@ public class CityName : MonoBehaviour
                 else
                 {
                     //! Input was cancelled. Restore original string.
-                    if (tsk.text.Length > 0)
-                        SetName(name);
+                    SetName(name);
                     tsk = null;
                 }
             }

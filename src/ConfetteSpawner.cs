@@ -65,8 +65,8 @@ public class ConfetteSpawner : MonoBehaviour
 			go.transform.localScale = Vector3.one * 0.45f;
 			Node node = new Node();
 			node.go = go;
-			// Position starts from the world position but is applied as localPosition in Update.
-			node.position = go.transform.position;
+			// Position starts from the local position, which Update moves and applies.
+			node.position = go.transform.localPosition;
 			node.velocity = new Vector2(Random.Range(-spread, spread), Random.Range(minS, maxS));
 			nodes.Add(node);
 			// Orients each piece along its launch direction; the extra 90 degrees turns the
@@ -88,7 +88,7 @@ public class ConfetteSpawner : MonoBehaviour
 			go.transform.localScale = Vector3.one * 1.5f;
 			Node node = new Node();
 			node.go = go;
-			node.position = go.transform.position;
+			node.position = go.transform.localPosition;
 			node.velocity = new Vector2(Random.Range(-spread, spread), Random.Range(minS*0.7f, maxS*0.7f));
 			nodes.Add(node);
 			node.rot = Mathf.Atan2(node.velocity.y, node.velocity.x)*180/Mathf.PI + 90;

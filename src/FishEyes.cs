@@ -47,7 +47,7 @@ public class FishEyes : MonoBehaviour
 			gameObjects.Add(node);
 		}
 		sprites = _sprites;
-		for(int i=0; i<Amount; i++){
+		for(int i=0; i<Amount && SpriteAmount > 0; i++){
 			// Starts the centre slot (index 5) on sprite 0; the earlier slots wrap round to the
 			// end of the list.
 			gameObjects[i].index = Wrap(i-(Amount/2))%SpriteAmount;

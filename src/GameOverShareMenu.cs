@@ -181,13 +181,12 @@ public class GameOverShareMenu : MonoBehaviour
 
 
         if (str.Equals ("Share")) {
-            // The disaster text stays unchanged if the current disaster is neither meteor nor
-            // dinosaur, leaving whatever value was set before.
+            // Any disaster that is neither meteor nor dinosaur is shared as the meteor, as the
+            // newspaper shows it.
             ShareManager.IsCityCompeteShare = false;
 
             ShareManager.share_cityname = CityName.GetName();
-            if (NewCityStorePanelDisasters.CurrentDisaster == DISASTERS.METEOR)
-                ShareManager.share_disaster = "Meteor Strike";
+            ShareManager.share_disaster = "Meteor Strike";
             if (NewCityStorePanelDisasters.CurrentDisaster == DISASTERS.DINO)
                 ShareManager.share_disaster = "Fire-Breathing Dinosaur";
 
@@ -225,6 +224,7 @@ public class GameOverShareMenu : MonoBehaviour
 
         // Sharing waits until the save finishes so lastPath points to the new file.
         yield return StartCoroutine(ScreenshotManager.SaveImage("puzzle_mayor", "puzzle_mayor", photo));
+        Destroy(photo);
         ShareManager.Instance.ShareImage(ScreenshotManager.lastPath);
     }
 

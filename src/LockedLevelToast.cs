@@ -13,12 +13,12 @@ public class LockedLevelToast : MonoBehaviour
 
 	public void Show(LockedLevelInfo info){
 
-		// Blocks all input while the notice is open; Hide turns it back on.
-		InputManager.SetEnabledAllInput(false, false);
 		// Re-checks unlock state, because the feature may have been unlocked since this info first
 		// started.
 		info.Start();
 		if(info.gameObject.activeSelf){
+			// Blocks all input while the notice is open; Hide turns it back on.
+			InputManager.SetEnabledAllInput(false, false);
 			int level = LevelUnlocksManager.IsUnlockedLevel(info.feature);
 			Holder.SetActive(true);
 			text.text = "Reach level "+level+" to unlock!";

@@ -19,6 +19,7 @@ public class MorePowerupUI : MonoBehaviour {
 	public Sprite spriteCrane;
 	public Sprite spriteShuffle;
 	public Sprite spriteHammer;
+	public Sprite spriteDynamite;
 
 	public Text coinText;
 	public Text costText;
@@ -114,6 +115,13 @@ public class MorePowerupUI : MonoBehaviour {
 			titleText.text = localize.Get(TextType._65_Hammer_Powerup).ToUpper();
 			image.sprite = spriteHammer;
 			titleBody.text = localize.Get(TextType._62_Use_it_as_a_wildcard_tile_to_create_matches);
+		}
+		
+		if (this.powerUpType == POWER_UP_TYPE.POWER_UP_BULLDOZER) //Dynamite
+		{
+			titleText.text = localize.Get(TextType._135_Dynamite_Powerup).ToUpper();
+			image.sprite = spriteDynamite;
+			titleBody.text = localize.Get(TextType._136_Use_it_to_remove_a_tile);
 		}
 		
 		if (this.powerUpType == POWER_UP_TYPE.POWER_UP_SHUFFLE)//Shuffle

@@ -66,7 +66,7 @@ public class PanelFreeGiftReminder : MonoBehaviour
             isVisible = false;
             Root.SetActive(false);
         }
-        if (str.Equals("No"))
+        if (str.Equals("No") || str.Equals("Exit"))
         {
             isVisible = false;
             Root.SetActive(false);

@@ -29,9 +29,8 @@ public class PanelPopup: MonoBehaviour {
 
 	public void Update () {
 
-		// IsVisible is static, so Escape closes this panel when any registered panel is open, and
-		// every instance with an active panel plays its own click sound.
-		if (IsVisible () && Input.GetKeyDown (KeyCode.Escape)) {
+		// Escape closes only this instance's own open panel, so one press plays one click.
+		if (Panel.activeSelf && Input.GetKeyDown (KeyCode.Escape)) {
 			
 			OnButtonPressed ("Exit");
 		}

@@ -34,4 +34,6 @@ public enum TextType
 	_132_Score_20000 = 132,
 	_133_Score_50000 = 133,
 	_134_Score_100000 = 134,
+	_135_Dynamite_Powerup = 135,
+	_136_Use_it_to_remove_a_tile = 136,
 }

@@ -76,6 +76,13 @@ public class MenuTests
         Object.FindObjectOfType<LockedLevelToast>().Hide();
         Assert.Null(Find("Holder"));
 
+        // Reached while the Menu is open: the lock hides itself and input stays on.
+        GameStat.Levels = 8;
+        Click("BlitzLocked");
+        Assert.Null(Find("BlitzLocked"));
+        Assert.Null(Find("Holder"));
+        Assert.True(InputManager.enableHome);
+
         Menu(15);
         Assert.Null(Find("ArcadeLocked"));
         Click("Arcade");

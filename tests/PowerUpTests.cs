@@ -147,6 +147,12 @@ public class PowerUpTests
         Assert.Equal(100, GameStat.Money);
         Assert.Equal(5, crane.RemainingPowerUps);
         Assert.False(MorePowerupUI.Instance.IsVisible());
+
+        Slot(POWER_UP_TYPE.POWER_UP_BULLDOZER).RemainingPowerUps = 0;
+        Game.Click(Slot(POWER_UP_TYPE.POWER_UP_BULLDOZER));
+        Assert.Equal("DYNAMITE POWERUP", MorePowerupUI.Instance.titleText.text);
+        Assert.Same(MorePowerupUI.Instance.spriteDynamite, MorePowerupUI.Instance.image.sprite);
+        Assert.Equal("100", MorePowerupUI.Instance.costText.text);
     }
 
     [Fact]

@@ -22,6 +22,7 @@ public class ProgressionTests
         Game.Start("Normal");
         GameStat.Scores = 1000;
         GameStat.Exp = 48;
+        GameOverMenu.Instance.transform.position = new Vector3(540, 960, 0); // a screen-space canvas sits at the screen centre
 
         PlayToEnd();
 
@@ -37,6 +38,8 @@ public class ProgressionTests
         Assert.Equal(1, GameStat.GetGamePlayedMode(GameModes.NORMAL, 0));
         Assert.False(menu.ButtonRebuild.gameObject.activeSelf);
         Assert.NotEqual("", menu.TipText.text);
+        // The confetti bursts from the spawner itself: in its 4 s no piece flies 150 units.
+        Assert.All(menu.confetteSpawner.nodes, n => Assert.InRange(n.go.transform.localPosition.magnitude, 0, 150));
     }
 
     [Fact]

@@ -183,6 +183,13 @@ public class ServiceTests
         NativeNotificationAgent.Click(new Dictionary<string, string> { { "id", "1" } });
         Engine.RunFrames(2);
         Assert.True(PanelFreeGift.IsVisible());
+
+        // Closing the gift in a game asks once for notifications; the back button closes that.
+        Object.FindObjectOfType<PanelFreeGift>().OnButtonPressed("Exit");
+        Assert.True(PanelFreeGiftReminder.IsVisible());
+        Engine.Key(KeyCode.Escape);
+        Engine.RunFrames(2);
+        Assert.False(PanelFreeGiftReminder.IsVisible());
     }
 
     [Fact]
