@@ -193,6 +193,7 @@ public class AdsorbAdsManager : MonoBehaviour
     public void adsorbOnHelperRewardedAdFailed(string filterName)
     {
         Debug.Log("ADSORB - adsorbOnHelperRewardedAdFailed");
+        ShuffleRewardSucessful = false;
         PopUps.Instance.EndGame();
     }
 

@@ -56,11 +56,11 @@ public class AWrap
 		}
 		else
 		{
-			// Because played is never set here, Play is called again on each frame once the clip
-			// is loaded.
+			// Play is called once, on the first frame the clip is loaded.
 			if (source.clip.loadState == AudioDataLoadState.Loaded)
 			{
 				source.Play();
+				played = true;
 			}
 			dead = false;
 		}

@@ -81,6 +81,8 @@ public class TutorialWalkthrough : MonoBehaviour
     public void Progress()
     {
         TutorialProgress++;
+        // Input is turned off before ShowNextStep, which turns it all on again past the last step.
+        InputManager.SetEnabledAllInput(false, true);
         ShowNextStep();
         RequiredSpot = null;
         RequiredParking = false;
@@ -88,8 +90,6 @@ public class TutorialWalkthrough : MonoBehaviour
         ProgressAtTurn = -1;
         RequestPowerUpSlot = null;
         TutorialMisc.HideAll();
-
-        InputManager.SetEnabledAllInput(false, true);
 
         tutorialCurrent.Progress();
     }
