@@ -9,7 +9,7 @@ public class ExplosionAnimation : MonoBehaviour {
 		// Loaded from Resources on the first spawn and reused for every later one.
 		if(prefab == null)
 		{
-			prefab = (GameObject)Resources.Load<GameObject>( "Prefabs/ExplosionAnimation");
+			prefab = Resources.Load<GameObject>( "Prefabs/ExplosionAnimation");
 		}
 		GameObject go = GameObject.Instantiate(prefab) as GameObject;
 		return (go.GetComponent<ExplosionAnimation>());

@@ -16,7 +16,7 @@ public class FireAnimation : MonoBehaviour {
 	{
 		if(prefab == null)
 		{
-			prefab = (GameObject)Resources.Load<GameObject>( "Prefabs/FireAnimation");
+			prefab = Resources.Load<GameObject>( "Prefabs/FireAnimation");
 		}
 		GameObject go = GameObject.Instantiate(prefab) as GameObject;
 		return (go.GetComponent<FireAnimation>());

@@ -98,7 +98,7 @@ public class GameLogic : MonoBehaviour
 
             PowerUpSlot.CurrentSelection = null;
         }
-        else if (DeckSlot.CurrentSelection != null && (int)DeckSlot.CurrentSelection.TileType != (int)TILE_TYPE.empty)
+        else if (DeckSlot.CurrentSelection != null && DeckSlot.CurrentSelection.TileType != TILE_TYPE.empty)
         {
             GameStateManager.OverrideCurrent();
 
@@ -254,7 +254,7 @@ public class GameLogic : MonoBehaviour
 			POWER_UP_TYPE type = PowerUpSlot.CurrentSelection.PowerUpType;
 	        if (BoardSlot.CurrentSelection != null)
 	        {
-	            if ((int)BoardSlot.CurrentSelection.TileType != (int)TILE_TYPE.empty)
+	            if (BoardSlot.CurrentSelection.TileType != TILE_TYPE.empty)
 	            {
 	                if (type == POWER_UP_TYPE.POWER_UP_EGG &&
 	                    BoardSlot.CurrentSelection.TileType != TILE_TYPE.mountain &&
@@ -416,7 +416,7 @@ public class GameLogic : MonoBehaviour
             for (int y = 0; y < rows; y++)
             {
                 BoardSlot slot = boardInfo.boardSlots[x, y];
-                if ((int)slot.TileType != (int)TILE_TYPE.empty &&
+                if (slot.TileType != TILE_TYPE.empty &&
                     slot.TileType != TILE_TYPE.mountain &&
                     slot.m_UFOAnimation == null &&
                     slot.IsLandmark() == false)
@@ -506,7 +506,7 @@ public class GameLogic : MonoBehaviour
                     Point center = new Point(x, y);
                     BoardSlot centerSlot = Board.Instance.GetBoardSlot(center);
 
-                    if ((int)centerSlot.TileType == (int)TILE_TYPE.empty && centerSlot.m_UFOAnimation == null)
+                    if (centerSlot.TileType == TILE_TYPE.empty && centerSlot.m_UFOAnimation == null)
                     {
                         List<BoardSlot> goodSlot = new List<BoardSlot>();
                         goodSlot.Add(centerSlot);
@@ -545,7 +545,7 @@ public class GameLogic : MonoBehaviour
                             Point checkPoint = center.Add(directions[i]);
                             BoardSlot checkSlot = Board.Instance.GetBoardSlot(checkPoint);
                             if (checkSlot != null &&
-                                (int)checkSlot.TileType == (int)TILE_TYPE.empty &&
+                                checkSlot.TileType == TILE_TYPE.empty &&
                                 checkSlot.m_UFOAnimation == null)
                             {
                                 goodSlot.Add(checkSlot);
@@ -565,7 +565,7 @@ public class GameLogic : MonoBehaviour
 
                 Point center = new Point(x, y);
                 BoardSlot t = Board.Instance.GetBoardSlot(center);
-                if ((int)t.TileType == (int)TILE_TYPE.empty)
+                if (t.TileType == TILE_TYPE.empty)
                 {
                     TileInfo s = sameTile[0];
                     t.CooldownTurn = s.CooldownTurns;
@@ -615,7 +615,7 @@ public class GameLogic : MonoBehaviour
                 // triggers another pass.
                 keepSearching = false;
                 BoardSlot.CurrentSelection = slot;
-                if ((int)BoardSlot.CurrentSelection.TileType != (int)TILE_TYPE.empty)
+                if (BoardSlot.CurrentSelection.TileType != TILE_TYPE.empty)
                 {
                     yield return Instance.StartCoroutine(MatchBoard(true));
 
@@ -664,7 +664,7 @@ public class GameLogic : MonoBehaviour
             for (int y = 0; y < rows; y++)
             {
                 BoardSlot t = boardInfo.boardSlots[x, y];
-                if ((int)t.TileType != (int)TILE_TYPE.empty &&
+                if (t.TileType != TILE_TYPE.empty &&
                     t.TileType != TILE_TYPE.mountain &&
                     t.IsLandmark() == false)
                 {
@@ -927,7 +927,7 @@ public class GameLogic : MonoBehaviour
 
         if (BoardSlot.CurrentSelection != null)
         {
-            if ((int)BoardSlot.CurrentSelection.TileType == (int)TILE_TYPE.empty)
+            if (BoardSlot.CurrentSelection.TileType == TILE_TYPE.empty)
             {
                 if (BoardSlot.CurrentSelection.UseDeckSlot.TileType == TILE_TYPE.com)    { QuestManager.Instance.blueUsed++; }
                 if (BoardSlot.CurrentSelection.UseDeckSlot.TileType == TILE_TYPE.res)    { QuestManager.Instance.greenUsed++;  } 
@@ -1193,7 +1193,7 @@ public class GameLogic : MonoBehaviour
     public static IEnumerator MatchBoard(bool AddPoints, bool HidePreviewIfMatch = false)
     {
         MatchBoardSucess = false;
-        if (BoardSlot.CurrentSelection != null && (int)BoardSlot.CurrentSelection.TileType != (int)TILE_TYPE.empty)
+        if (BoardSlot.CurrentSelection != null && BoardSlot.CurrentSelection.TileType != TILE_TYPE.empty)
         {
             Point[] direction = new Point[]
             { new Point(0,  1),
@@ -1471,7 +1471,7 @@ public class GameLogic : MonoBehaviour
                     for (int y = 0; y < rows; y++)
                     {
                         BoardSlot slot = boardInfo.boardSlots[x, y];
-                        if ((int)slot.TileType != (int)TILE_TYPE.empty &&
+                        if (slot.TileType != TILE_TYPE.empty &&
                             slot.TileType != TILE_TYPE.mountain &&
                             slot.IsLandmark() == false)
                         {
@@ -1513,7 +1513,7 @@ public class GameLogic : MonoBehaviour
                     for (int y = 0; y < rows; y++)
                     {
                         BoardSlot slot = boardInfo.boardSlots[x, y];
-                        if ((int)slot.TileType != (int)TILE_TYPE.empty &&
+                        if (slot.TileType != TILE_TYPE.empty &&
                             slot.TileType != TILE_TYPE.mountain &&
                             slot.TileLevel > 0)
                         {
@@ -1570,7 +1570,7 @@ public class GameLogic : MonoBehaviour
                     for (int y = 0; y < rows; y++)
                     {
                         BoardSlot slot = boardInfo.boardSlots[x, y];
-                        if ((int)slot.TileType == (int)TILE_TYPE.empty &&
+                        if (slot.TileType == TILE_TYPE.empty &&
                             slot != DeckSlot.CurrentPositionBoardSlot)
                         {
                             slots.Add(slot);

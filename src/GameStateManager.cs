@@ -144,7 +144,7 @@ public class GameStateManager
                 state.boardFires[x, y] = j.IsFire;
                 state.boardUFOs[x, y] = j.IsUFO;
                 state.boardTypes[x, y] = (int)j.TileType;
-                state.boardLevels[x, y] = (int)j.TileLevel;
+                state.boardLevels[x, y] = j.TileLevel;
             }
         }
 
@@ -231,7 +231,7 @@ public class GameStateManager
                     j.IsFire = currentState.boardFires[x, y];
                     j.IsUFO = currentState.boardUFOs[x, y];
                     j.TileType = (TILE_TYPE)currentState.boardTypes[x, y];
-                    j.TileLevel = (int)currentState.boardLevels[x, y];
+                    j.TileLevel = currentState.boardLevels[x, y];
                 }
             }
 

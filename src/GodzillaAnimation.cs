@@ -28,7 +28,7 @@ public class GodzillaAnimation : MonoBehaviour {
 
         if (prefab == null)
         {
-            prefab = (GameObject)Resources.Load<GameObject>("Prefabs/GodzillaAnimation");
+            prefab = Resources.Load<GameObject>("Prefabs/GodzillaAnimation");
         }
 
         // Set on the prefab before Instantiate, so the new instance starts with this position and

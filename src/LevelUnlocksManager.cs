@@ -229,8 +229,7 @@ public class LevelUnlocksManager : MonoBehaviour
 	{
 		int current = GameStat.Levels;
 		// Integer division: levels 0 to 4 give 0, level 14 gives 2.
-		int c = (int)(current / 5);
-		return c;
+		return current / 5;
 	}
 
 	void Start()

@@ -21,7 +21,7 @@ public class MeteorAnimation : MonoBehaviour
     {
         if (prefab == null)
         {
-            prefab = (GameObject)Resources.Load<GameObject>("Prefabs/MeteorAnimation");
+            prefab = Resources.Load<GameObject>("Prefabs/MeteorAnimation");
         }
         GameObject go = GameObject.Instantiate(prefab) as GameObject;
         return (go.GetComponent<MeteorAnimation>());

@@ -9,7 +9,7 @@ public class MiniFireAnimation : MonoBehaviour {
 		// Loaded on the first spawn and kept in the static field afterwards.
 		if(prefab == null)
 		{
-			prefab = (GameObject)Resources.Load<GameObject>( "Prefabs/MiniFireAnimation");
+			prefab = Resources.Load<GameObject>( "Prefabs/MiniFireAnimation");
 		}
 		GameObject go = GameObject.Instantiate(prefab) as GameObject;
 		return (go.GetComponent<MiniFireAnimation>());
