@@ -101,7 +101,6 @@ public class ChallengeMenu : MonoBehaviour {
 			int hourLeft = 0;
 			int minLeft = 0;
 			int secLeft = 0;
-			int dayLeft = 0;
 
 			// Counts down to midnight: 7 - (Hour - 17) - 1 equals 23 - Hour. At 20:15:30 this
 			// shows 03:44:29.

@@ -24,9 +24,7 @@ public class CloudManager : MonoBehaviour
 		}
 	}
 
-	void Spawn(float _x, float _y){
-		float x = _x;
-		float y = _y;
+	void Spawn(float x, float y){
 		CloudNode node = new CloudNode();
 		node.go = Instantiate(prefabs[Random.Range(0,prefabs.Length)], new Vector3(x,y,-1), Quaternion.identity) as GameObject;
 		// Direction is only ever -1 or 1, so the speed sign and the edge test below always agree.

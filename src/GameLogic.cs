@@ -728,7 +728,7 @@ public class GameLogic : MonoBehaviour
     public static IEnumerator DistasterDino()
     {
         yield return new WaitForSeconds(0.05f);
-        GodzillaAnimation god = GodzillaAnimation.Spawn();
+        GodzillaAnimation.Spawn();
 
         List<BoardSlot> targets = GetRandomBoardSlots(1000);
         if (GodzillaAnimation.Reverse < 0)

@@ -91,8 +91,6 @@ public class GameOverMenu : MonoBehaviour
 
         if (IsVisible())
         {
-			DateTime now = DateTime.Now;
-
             if (GameStat.Levels >= 3)
             {
 

@@ -45,13 +45,8 @@ public class ShareButton : MonoBehaviour {
 	{
 		Color c1 = new Color( 1.0f, 1.0f, 1.0f, 1.0f );
 		Color c2 = new Color (0.4f, 0.4f, 0.4f, 1.0f);
-		bool b = true;
-		
-		if( !Unlocked )
-			b = false;
-		
 		// Locked shows grey at 0.4, unlocked full white.
-		GetComponent<Renderer>().material.color = (b)? c1 : c2;
+		GetComponent<Renderer>().material.color = Unlocked ? c1 : c2;
 
 		// Exactly one of the two images is active at any time.
 		goImageVisible.SetActive (Unlocked);

@@ -65,8 +65,6 @@ public class Util
 		// meaningless.
 		plane.Raycast(ray , out distance);
 		
-		var ret = ray.GetPoint(distance);
-
-		return ret;
+		return ray.GetPoint(distance);
 	}
 }
