@@ -47,7 +47,7 @@ public class Board : MonoBehaviour
             {
                 // Occupied slots are skipped rather than overwritten. An earlier tile in the list
                 // may have merged into this cell through MatchBoard, and its result is kept.
-                if (BoardSlot.CurrentSelection.TileType != TILE_TYPE._NONE)
+                if (BoardSlot.CurrentSelection.TileType != TILE_TYPE.empty)
                 {
                     continue;
                 }
@@ -278,7 +278,7 @@ public class Board : MonoBehaviour
             BoardSlot.CurrentSelection = GetBoardSlot(new Point(randCol, randRow));
             // GetBoardSlot is not null-checked here because randCol and randRow come from
             // Random.Range over [0, Cols) and [0, Rows), so the point is always inside bounds.
-            if(BoardSlot.CurrentSelection.TileType == TILE_TYPE._NONE)
+            if(BoardSlot.CurrentSelection.TileType == TILE_TYPE.empty)
             {
                 BoardSlot.CurrentSelection.TileLevel = tiles[0].level;
                 BoardSlot.CurrentSelection.TileType = tiles[0].type;
@@ -388,7 +388,7 @@ public class Board : MonoBehaviour
             for (int y = 0; y < Rows; y++)
             {
                 // Slots under an arcade cover are not counted as free even when they hold no tile.
-                if (boardInfo.boardSlots[x, y].TileType == TILE_TYPE._NONE && !boardInfo.boardSlots[x, y].IsArcadeCover())
+                if (boardInfo.boardSlots[x, y].TileType == TILE_TYPE.empty && !boardInfo.boardSlots[x, y].IsArcadeCover())
                 {
                     count++;
                 }
@@ -428,7 +428,7 @@ public class Board : MonoBehaviour
             if (InsideBounds(grid))
             {
                 BoardSlot adjacentSlot = GetBoardSlot(grid);
-                if (adjacentSlot.TileType != TILE_TYPE._NONE)
+                if (adjacentSlot.TileType != TILE_TYPE.empty)
                 {
                     adjacentSlots.Add(adjacentSlot);
                 }

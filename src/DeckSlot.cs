@@ -630,7 +630,7 @@ public class DeckSlot : MonoBehaviour
 			}
 			else if (PowerUpSlot.CurrentSelection != null)
 			{
-				if (PowerUpSlot.CurrentSelection.PowerUpType == POWER_UP_TYPE.POWER_UP_MOVER && target.TileType != TILE_TYPE.empty && target.TileType != TILE_TYPE.mountain && !target.IsArcadeCover())
+				if (PowerUpSlot.CurrentSelection.PowerUpType == POWER_UP_TYPE.POWER_UP_CRANE && target.TileType != TILE_TYPE.empty && target.TileType != TILE_TYPE.mountain && !target.IsArcadeCover())
 				{
 					HiddenSetPosition(target);
 					return true;

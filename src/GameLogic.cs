@@ -256,7 +256,7 @@ public class GameLogic : MonoBehaviour
 	        {
 	            if (BoardSlot.CurrentSelection.TileType != TILE_TYPE.empty)
 	            {
-	                if (type == POWER_UP_TYPE.POWER_UP_EGG &&
+	                if (type == POWER_UP_TYPE.POWER_UP_CRANE &&
 	                    BoardSlot.CurrentSelection.TileType != TILE_TYPE.mountain &&
 	                    BoardSlot.CurrentSelection.IsFire == false &&
 	                    BoardSlot.CurrentSelection.IsUFO == false)
@@ -1389,7 +1389,7 @@ public class GameLogic : MonoBehaviour
     }
 
     /// <summary>
-    /// Draws a type from the range 1 to 3 with a level biased low. It repeats until the result
+    /// Draws a basic type (ind to res) with a level biased low. It repeats until the result
     /// differs from the current card.
     /// </summary>
     public static DeckSlot.TileDeckInfo DrawCardLogic_Random()
@@ -1397,7 +1397,7 @@ public class GameLogic : MonoBehaviour
         DeckSlot.TileDeckInfo tdi = new DeckSlot.TileDeckInfo();
         do
         {
-            tdi.type = (TILE_TYPE)Random.Range(1, 4);
+            tdi.type = (TILE_TYPE)Random.Range((int)TILE_TYPE.ind, (int)TILE_TYPE.res + 1);
             tdi.level = DrawCardLogic_Random_Level(Board.Instance.GetHighestLevel(tdi.type));
         } while (DeckSlot.CurrentSelection.TileType == tdi.type &&
                  DeckSlot.CurrentSelection.TileLevel == tdi.level);

@@ -279,11 +279,11 @@ public class InputManager : MonoBehaviour {
                     DeckSlot.DeckSlotNormal.SetPosition(boardSlot);
 
                     // Placement happens on an empty slot that is already the current target, or
-                    // with the eraser or bulldozer on any slot.
+                    // with the crane or bulldozer on any slot.
                     if ( 
                         (boardSlot.IsEmpty() && boardSlot == DeckSlot.CurrentPositionBoardSlot) == true ||
                         PowerUpSlot.CurrentSelection != null && 
-                        (PowerUpSlot.CurrentSelection.PowerUpType == POWER_UP_TYPE.POWER_UP_ERASOR ||
+                        (PowerUpSlot.CurrentSelection.PowerUpType == POWER_UP_TYPE.POWER_UP_CRANE ||
                         PowerUpSlot.CurrentSelection.PowerUpType == POWER_UP_TYPE.POWER_UP_BULLDOZER)
                         )
                     {
@@ -318,7 +318,7 @@ public class InputManager : MonoBehaviour {
                 {
                     // A turn-based tutorial step is checked before an empty slot is filled, so it
                     // sees the board as it was.
-                    if (TutorialWalkthrough.Instance.ProgressAtTurn > -1 && boardSlot.TileType == TILE_TYPE.none)
+                    if (TutorialWalkthrough.Instance.ProgressAtTurn > -1 && boardSlot.TileType == TILE_TYPE.empty)
                     {
                         TutorialWalkthrough.Instance.CheckProgression();
                     }

@@ -77,7 +77,7 @@ public class MeteorAnimation : MonoBehaviour
                 // The level is read before it is reset, so the ruin texture uses the destroyed
                 // tile's level.
                 int level = boardSlot.TileLevel;
-                boardSlot.TrueTileType = boardSlot.TileType = TILE_TYPE.ONE;
+                boardSlot.TrueTileType = boardSlot.TileType = TILE_TYPE.empty;
                 boardSlot.TileLevel = 0;
                 boardSlot.SetRuinTexture(level);
                 boardSlot = null;

@@ -104,7 +104,7 @@ public class PowerUpRewardManager : MonoBehaviour
 		if (slot.PowerUpType == POWER_UP_TYPE.POWER_UP_STAR) {
 			pos.x = -1.5f;
 		}
-        if (slot.PowerUpType == POWER_UP_TYPE.POWER_UP_PARKING) {
+        if (slot.PowerUpType == POWER_UP_TYPE.POWER_UP_CRANE) {
 			pos.x = -0.5f;
 		}
 		if (slot.PowerUpType == POWER_UP_TYPE.POWER_UP_BULLDOZER) {

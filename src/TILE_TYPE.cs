@@ -1,6 +1,5 @@
 /// <summary>
-/// What stands on a board slot or a deck slot. ind, com and res are the three basic buildings;
-/// _NONE, none and ONE are other names for empty.
+/// What stands on a board slot or a deck slot. ind, com and res are the three basic buildings.
 /// </summary>
 public enum TILE_TYPE
 {
@@ -13,7 +12,4 @@ public enum TILE_TYPE
 	skynet,
 	school,
 	hospital,
-	_NONE = empty,
-	none = empty,
-	ONE = empty,
 }
