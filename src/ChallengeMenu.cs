@@ -223,9 +223,9 @@ public class ChallengeMenu : MonoBehaviour {
 	/// run only while the per-day notification key is still 0 and input is not disabled, so a
 	/// blocked reward is retried on later frames.
 	/// </summary>
-	private void TryRewardMoney(int test)
+	private void TryRewardMoney(int progress)
 	{
-		if (test < GoalScore)
+		if (progress < GoalScore)
 		{
 			return;
 		}

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ChanceDrawer
 {
-	int[] test;
+	int[] runningTotals;
 	
 	int total, count;
 
@@ -19,12 +19,12 @@ public class ChanceDrawer
 		this.count = chance.Count;
 		this.total = 0;
 		
-		test = new int[count];
+		runningTotals = new int[count];
 
 		for(var i = 0; i < this.count; i++)
 		{
 			// Holds running totals: weights 1,3,2 give 1,4,6.
-			test[i] = this.total + chance[i];
+			runningTotals[i] = this.total + chance[i];
 
 			this.total += chance[i];
 		}
@@ -37,7 +37,7 @@ public class ChanceDrawer
 		
 		for(var i = 0; i < this.count; i++)
 		{
-			if(value < test[i])
+			if(value < runningTotals[i])
 			{
 				return i;
 			}

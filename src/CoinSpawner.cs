@@ -94,9 +94,9 @@ public class CoinSpawner : MonoBehaviour
             var emptySlots = GameLogic.GetEmptyBoardSlots();
             if (emptySlots.Count > 0)
             {
-                int sp = UnityEngine.Random.Range(0, emptySlots.Count);
-                var targetSlot = emptySlots[sp];
-                emptySlots.RemoveAt(sp);
+                int slotIndex = UnityEngine.Random.Range(0, emptySlots.Count);
+                var targetSlot = emptySlots[slotIndex];
+                emptySlots.RemoveAt(slotIndex);
                 Spawn(new Point(targetSlot.xPos, targetSlot.yPos), GameStat.Turns + CoinLife, UUID_COUNTER++);
             }
 
@@ -117,7 +117,7 @@ public class CoinSpawner : MonoBehaviour
 
     public void Spawn(Point position, int killTurn, int uuid)
     {
-        var go = Board.Instance.GetBoardSlot(position);
+        var slot = Board.Instance.GetBoardSlot(position);
 
         CoinInfo info = new CoinInfo();
         info.gameObject = GameObject.Instantiate<GameObject>(CoinPrefab);
@@ -125,7 +125,7 @@ public class CoinSpawner : MonoBehaviour
         info.position = position;
         info.UUID = uuid;
 
-        SetPosition(info.gameObject, go.gameObject);
+        SetPosition(info.gameObject, slot.gameObject);
         Actives.Add(info);
 
         // Spawn with a paid UUID means undo is restoring a collected coin, so the +1 is reversed

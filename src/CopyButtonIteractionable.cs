@@ -6,18 +6,18 @@ using UnityEngine.UI;
 /// </summary>
 public class CopyButtonIteractionable : MonoBehaviour
 {
-	private Button s;
+	private Button button;
 	public Button target;
 
 	void Start ()
 	{
-		s = GetComponent<Button>();
+		button = GetComponent<Button>();
 	}
 	
 	void Update ()
 	{
-		if(s.interactable != target.interactable){
-			s.interactable = target.interactable;
+		if(button.interactable != target.interactable){
+			button.interactable = target.interactable;
 		}
 	}
 }

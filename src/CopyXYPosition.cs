@@ -9,9 +9,9 @@ public class CopyXYPosition : MonoBehaviour
 
     private void Update()
     {
-        Vector3 s = transform.position;
-        s.x = target.transform.position.x;
-        s.y = target.transform.position.y;
-        transform.position = s;
+        Vector3 position = transform.position;
+        position.x = target.transform.position.x;
+        position.y = target.transform.position.y;
+        transform.position = position;
     }
 }

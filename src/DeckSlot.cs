@@ -404,9 +404,9 @@ public class DeckSlot : MonoBehaviour
 	/// </summary>
 	public void ForceTexture(string key)
 	{
-		var imageTransform = DragTransform.FindChild("Image").gameObject;
+		var imageObject = DragTransform.FindChild("Image").gameObject;
 
-		var imageRenderer = imageTransform.GetComponent<Renderer>();
+		var imageRenderer = imageObject.GetComponent<Renderer>();
 		imageRenderer.gameObject.SetActive(false);
 
 		if (LandmarkSpriteRenderer != null)
@@ -470,14 +470,14 @@ public class DeckSlot : MonoBehaviour
 	public void UpdateRenderer()
 	{
 		UpdateNumber = true;
-		var imageTransform = DragTransform.FindChild("Image").gameObject;
+		var imageObject = DragTransform.FindChild("Image").gameObject;
 
-		var imageRenderer = imageTransform.GetComponent<Renderer>();
+		var imageRenderer = imageObject.GetComponent<Renderer>();
 		var backgroundRenderer = BackgroundTransform.GetComponent<Renderer>();
 
 		Color backgroundColor = Color.gray;
 
-		imageTransform.gameObject.SetActive(true);
+		imageObject.gameObject.SetActive(true);
 		if (LandmarkSpriteRenderer != null)
 		{
 			LandmarkSpriteRenderer.gameObject.SetActive(false);
@@ -585,7 +585,7 @@ public class DeckSlot : MonoBehaviour
 		}
 
 		// Default visibility
-		imageTransform.SetActive(true);
+		imageObject.SetActive(true);
 
 		if (TileBackBoarder != null)
 		{

@@ -39,10 +39,10 @@ public class FadeScript : MonoBehaviour
 	}
 	void TryAddCanvasGroup(string _childName)
 	{
-		Transform UI = transform.FindChild(_childName);
-		if (UI != null)
+		Transform child = transform.FindChild(_childName);
+		if (child != null)
 		{
-			CanvasGroup cg = UI.GetComponent<CanvasGroup>();
+			CanvasGroup cg = child.GetComponent<CanvasGroup>();
 			if (cg != null)
 			{
 				canvasGroups.Add(cg);
@@ -51,13 +51,13 @@ public class FadeScript : MonoBehaviour
 	}
 	void TryAddImage(string _childName)
 	{
-		Transform UI = transform.FindChild(_childName);
-		if (UI != null)
+		Transform child = transform.FindChild(_childName);
+		if (child != null)
 		{
-			Image tmp = UI.GetComponent<Image>();
-			if (tmp != null)
+			Image image = child.GetComponent<Image>();
+			if (image != null)
 			{
-				images.Add(tmp);
+				images.Add(image);
 			}
 		}
 	}

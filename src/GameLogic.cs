@@ -1366,12 +1366,12 @@ public class GameLogic : MonoBehaviour
             return tdi;
         }
 
-        List<BoardSlot> emptySlot = GetActiveBoardSlots_Standard_Unique_NotSurrounded();
-        while (emptySlot.Count > 0)
+        List<BoardSlot> lonelySlots = GetActiveBoardSlots_Standard_Unique_NotSurrounded();
+        while (lonelySlots.Count > 0)
         {
-            int r = Random.Range(0, emptySlot.Count);
-            BoardSlot lonelySlot = emptySlot[r];
-            emptySlot.RemoveAt(r);
+            int r = Random.Range(0, lonelySlots.Count);
+            BoardSlot lonelySlot = lonelySlots[r];
+            lonelySlots.RemoveAt(r);
 
             // either same
             if (DeckSlot.CurrentSelection.TileType == lonelySlot.TileType &&
@@ -1727,7 +1727,7 @@ public class GameLogic : MonoBehaviour
 
     public static List<BoardSlot> GetActiveBoardSlots_Standard_Unique_NotSurrounded()
     {
-        List<BoardSlot> emptySlot = new List<BoardSlot>();
+        List<BoardSlot> lonelySlots = new List<BoardSlot>();
 
         BoardSlot[,] boardInfo = Board.boardInfo.boardSlots;
         for (int x = 0; x < Board.Instance.Cols; ++x)
@@ -1744,7 +1744,7 @@ public class GameLogic : MonoBehaviour
                     if (GetSurroundingBoardSlots_Empty(centerSlot).Count > 0)
                     {
                         bool isUnique = true;
-                        foreach (BoardSlot slot in emptySlot)
+                        foreach (BoardSlot slot in lonelySlots)
                         {
                             if (centerSlot.Equals(slot))
                             {
@@ -1753,7 +1753,7 @@ public class GameLogic : MonoBehaviour
                         }
                         if (isUnique)
                         {
-                            emptySlot.Add(centerSlot);
+                            lonelySlots.Add(centerSlot);
                         }
                     }
                 }
@@ -1761,7 +1761,7 @@ public class GameLogic : MonoBehaviour
             }
         }
 
-        return emptySlot;
+        return lonelySlots;
     }
 
     /// <summary>

@@ -139,12 +139,12 @@ public class GameStateManager
         {
             for (int y = 0; y < rows; y++)
             {
-                BoardSlot j = board.GetBoardSlot(new Point(x, y));
-                state.boardCountdown[x, y] = j.CooldownTurn;
-                state.boardFires[x, y] = j.IsFire;
-                state.boardUFOs[x, y] = j.IsUFO;
-                state.boardTypes[x, y] = (int)j.TileType;
-                state.boardLevels[x, y] = j.TileLevel;
+                BoardSlot slot = board.GetBoardSlot(new Point(x, y));
+                state.boardCountdown[x, y] = slot.CooldownTurn;
+                state.boardFires[x, y] = slot.IsFire;
+                state.boardUFOs[x, y] = slot.IsUFO;
+                state.boardTypes[x, y] = (int)slot.TileType;
+                state.boardLevels[x, y] = slot.TileLevel;
             }
         }
 
@@ -226,12 +226,12 @@ public class GameStateManager
             {
                 for (int y = 0; y < rows; y++)
                 {
-                    BoardSlot j = board.GetBoardSlot(new Point(x, y));
-                    j.CooldownTurn = currentState.boardCountdown[x, y];
-                    j.IsFire = currentState.boardFires[x, y];
-                    j.IsUFO = currentState.boardUFOs[x, y];
-                    j.TileType = (TILE_TYPE)currentState.boardTypes[x, y];
-                    j.TileLevel = currentState.boardLevels[x, y];
+                    BoardSlot slot = board.GetBoardSlot(new Point(x, y));
+                    slot.CooldownTurn = currentState.boardCountdown[x, y];
+                    slot.IsFire = currentState.boardFires[x, y];
+                    slot.IsUFO = currentState.boardUFOs[x, y];
+                    slot.TileType = (TILE_TYPE)currentState.boardTypes[x, y];
+                    slot.TileLevel = currentState.boardLevels[x, y];
                 }
             }
 

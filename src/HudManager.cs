@@ -182,9 +182,9 @@ public class HudManager : MonoBehaviour
             // "2:05". The seconds value is zero-padded to two digits.
             int minute = Mathf.FloorToInt(GameStat.BlitzTimeRemaining / 60.0f);
             int seconds = Mathf.FloorToInt(GameStat.BlitzTimeRemaining) % 60;
-            string ss = "" + minute;
-            string ss2 = (seconds < 10?"0":"") + seconds;
-            string counter = ss + ":" + ss2;
+            string minuteText = "" + minute;
+            string secondsText = (seconds < 10?"0":"") + seconds;
+            string counter = minuteText + ":" + secondsText;
             for(int i=0; i<BlizCounters.Length; i++)
             {
                 BlizCounters[i].text = counter;

@@ -113,14 +113,14 @@ public class LevelUnlocksManager : MonoBehaviour
 	public static bool IsUnlocked(UNLOCK_FEATURES type)
 	{
 		int current = GameStat.Levels;
-		int requireLevel = IsUnlockedLevel(type);
+		int requireLevel = GetRequiredLevel(type);
 		return current >= requireLevel;
 	}
 	
 	/////////////////
 	//Return required level defined by feature type.
 	/////////////////
-	public static int IsUnlockedLevel(UNLOCK_FEATURES type)
+	public static int GetRequiredLevel(UNLOCK_FEATURES type)
 	{
 		// In the demo build every feature needs only level 1.
 		if (!GameManager.IS_FULL_GAME)

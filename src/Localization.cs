@@ -93,9 +93,9 @@ public class localizeNode : MonoBehaviour
         Text txt = this.GetComponent<Text>();
         if (txt != null)
         {
-            string b = localize.Get(this.type);
-            b = (this.Caps) ? b.ToUpper() : b;
-            txt.text = b + ((AppendNewLine)? "\n":string.Empty) + AppendText;
+            string text = localize.Get(this.type);
+            text = (this.Caps) ? text.ToUpper() : text;
+            txt.text = text + ((AppendNewLine)? "\n":string.Empty) + AppendText;
         }
     }
 }

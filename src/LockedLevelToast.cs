@@ -19,7 +19,7 @@ public class LockedLevelToast : MonoBehaviour
 		if(info.gameObject.activeSelf){
 			// Blocks all input while the notice is open; Hide turns it back on.
 			InputManager.SetEnabledAllInput(false, false);
-			int level = LevelUnlocksManager.IsUnlockedLevel(info.feature);
+			int level = LevelUnlocksManager.GetRequiredLevel(info.feature);
 			Holder.SetActive(true);
 			text.text = "Reach level "+level+" to unlock!";
 			textLevel.text = ""+GameStat.Levels;

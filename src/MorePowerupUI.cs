@@ -34,7 +34,7 @@ public class MorePowerupUI : MonoBehaviour {
 	/// <summary>
 	/// Crane, star and bulldozer cost 100 and shuffle costs 200. Any other type costs 999.
 	/// </summary>
-	public int GetPowerupPrice(POWER_UP_TYPE PowerUpPrice)
+	public int GetPowerupPrice(POWER_UP_TYPE powerUp)
 	{
 		if (powerUpType == POWER_UP_TYPE.POWER_UP_STAR) //Hammer
 		{

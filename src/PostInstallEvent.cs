@@ -13,7 +13,7 @@ public class PostInstallEvent {
     /// <summary>
     /// Init callback that sets the flag LogLogin waits on, then reports an app activation.
     /// </summary>
-    static void d()
+    static void OnInitComplete()
     {
         init = true;
         FB.ActivateApp();
@@ -22,16 +22,16 @@ public class PostInstallEvent {
     {
         if (FB.IsInitialized == false)
         {
-            FB.OnInitComplete += d;
+            FB.OnInitComplete += OnInitComplete;
             init = false;
-            FB.Init(d, null);
+            FB.Init(OnInitComplete, null);
 
             // Polls once per frame until the callback sets init, with no time limit.
             while (init==false)
             {
                 yield return new WaitForEndOfFrame();
             }
-            FB.OnInitComplete -= d;
+            FB.OnInitComplete -= OnInitComplete;
         }
         Debug.Log("PostInstallEvent Init!");
         ///    

@@ -117,9 +117,9 @@ public class PowerUpRewardManager : MonoBehaviour
 
 		//Arrow showing fill
 		ProgressBarArrowFill.transform.position = ProgressBarBarFill.transform.position;
-		Vector3 ss = new Vector3(ratio, 1, 1);
-		ProgressBarBarFill.transform.localScale = ss;
-		ProgressBarArrowFill.transform.localScale = ss;
+		Vector3 fillScale = new Vector3(ratio, 1, 1);
+		ProgressBarBarFill.transform.localScale = fillScale;
+		ProgressBarArrowFill.transform.localScale = fillScale;
 	}
 
     public void Awake()

@@ -75,7 +75,7 @@ public class QuestManager : MonoBehaviour
         for (int i = 0; i < ActiveQuest.Count; i++ )
         {
             Quest quest = ActiveQuest[i];
-            bool test = false;
+            bool completed = false;
             // -1 means no chained follow-up. ChangeQuest then takes the first available quest
             // without a prerequisite.
             int nextIndex = -1;
@@ -84,7 +84,7 @@ public class QuestManager : MonoBehaviour
                 case 0:
                     if(madeMatch2)
                     {
-                        test = true;
+                        completed = true;
                         nextIndex = 1;
                     }
                     
@@ -92,14 +92,14 @@ public class QuestManager : MonoBehaviour
                 case 1:
                     if (madeMatch3)
                     {
-                        test = true;
+                        completed = true;
                     }
                     
                     break;
                 case 2:
                     if (GameStat.Scores >= 1000)
                     {
-                        test = true;
+                        completed = true;
                         nextIndex = 3;
                     }
                     quest.progress = "" + GameStat.Scores + "/1000";
@@ -107,7 +107,7 @@ public class QuestManager : MonoBehaviour
                 case 3:
                     if (GameStat.Scores >= 2000)
                     {
-                        test = true;
+                        completed = true;
                         nextIndex = 9;
                     }
                     quest.progress = "" + GameStat.Scores + "/2000";
@@ -115,42 +115,42 @@ public class QuestManager : MonoBehaviour
                 case 4:
                     if(parkingUsed >= 5)
                     {
-                        test = true;
+                        completed = true;
                     }
                     quest.progress = "" + parkingUsed + "/5";
                     break;
                 case 5:
                     if (undoUsed >= 3)
                     {
-                        test = true;
+                        completed = true;
                     }
                     quest.progress = "" + undoUsed + "/3";
                     break;
                 case 6:
                     if (blueUsed >= 50)
                     {
-                        test = true;
+                        completed = true;
                     }
                     quest.progress = "" + blueUsed + "/50";
                     break;
                 case 7:
                     if (greenUsed >= 50)
                     {
-                        test = true;
+                        completed = true;
                     }
                     quest.progress = "" + greenUsed + "/50";
                     break;
                 case 8:
                     if (yellowUsed >= 50)
                     {
-                        test = true;
+                        completed = true;
                     }
                     quest.progress = "" + yellowUsed + "/50";
                     break;
                 case 9:
                     if (GameStat.Scores >= 5000)
                     {
-                        test = true;
+                        completed = true;
                         nextIndex = 10;
                     }
                     quest.progress = "" + GameStat.Scores + "/5000";
@@ -158,7 +158,7 @@ public class QuestManager : MonoBehaviour
                 case 10:
                     if (GameStat.Scores >= 10000)
                     {
-                        test = true;
+                        completed = true;
                         nextIndex = 11;
                     }
                     quest.progress = "" + GameStat.Scores + "/10000";
@@ -166,14 +166,14 @@ public class QuestManager : MonoBehaviour
                 case 11:
                     if (GameStat.Scores >= 20000)
                     {
-                        test = true;
+                        completed = true;
                     }
                     quest.progress = "" + GameStat.Scores + "/20000";
                     break;
                 case 12:
                     if (matchMade >= 10)
                     {
-                        test = true;
+                        completed = true;
                         nextIndex = 13;
                     }
                     quest.progress = "" + matchMade + "/10";
@@ -181,13 +181,13 @@ public class QuestManager : MonoBehaviour
                 case 13:
                     if (matchMade >= 20)
                     {
-                        test = true;
+                        completed = true;
                     }
                     quest.progress = "" + matchMade + "/20";
                     break;
             }
 
-            if(test)
+            if(completed)
             {
                 GameStat.AddMoney(quest.gold, false);
                 TextPopupManager.Instance.SpawnMoneyCollect(HudManager.Instance.ButtonGoal.gameObject, "+"+quest.gold,Color.yellow, 0.8f);

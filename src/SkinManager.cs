@@ -54,17 +54,17 @@ public class SkinManager : MonoBehaviour
         // Default theme.
         if (target.material.mainTexture == null)
         {
-            Vector3 scale1 = Vector3.one;
-            string theme1 = "Default";
+            Vector3 defaultScale = Vector3.one;
+            string defaultTheme = "Default";
            
 
-            string path1 = theme1+ "/" + type.ToString() + "0" + level;
-            scale1.y = TextureOverlap.FindOverlap(path1, 1f);
-            target.transform.localScale = scale1;
-            Vector3 deltaPositionCorrection1 = target.transform.localPosition;
-            deltaPositionCorrection1.y = (scale1.y - 1) * 0.5f;
-            target.transform.localPosition = deltaPositionCorrection1;
-            target.material.mainTexture = LoadTexture("Textures/Buildings/Themes/" +theme1 +"/" + type.ToString() + "0" + level.ToString());
+            string defaultPath = defaultTheme+ "/" + type.ToString() + "0" + level;
+            defaultScale.y = TextureOverlap.FindOverlap(defaultPath, 1f);
+            target.transform.localScale = defaultScale;
+            Vector3 defaultPositionCorrection = target.transform.localPosition;
+            defaultPositionCorrection.y = (defaultScale.y - 1) * 0.5f;
+            target.transform.localPosition = defaultPositionCorrection;
+            target.material.mainTexture = LoadTexture("Textures/Buildings/Themes/" +defaultTheme +"/" + type.ToString() + "0" + level.ToString());
 
         }
     }

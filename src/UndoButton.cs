@@ -56,17 +56,17 @@ public class UndoButton : MonoBehaviour {
 
 	public void UpdateRenderer()
 	{
-		bool b = true;
+		bool interactable = true;
 		
 		if( !Unlocked )
-			b = false;
+			interactable = false;
 
 		
 		// Disabled when there is no saved state to return to.
 		if(GameStateManager.previousStates.Count == 0)
-			b = false;
+			interactable = false;
 		
-		GetComponent<Button>().interactable = b;
+		GetComponent<Button>().interactable = interactable;
 
 	}
 
