@@ -38,7 +38,7 @@ public class PanelStats : MonoBehaviour
 	
 	public void UpdateUI()
 	{
-		// Passes 0 as the second argument, matching the call in GetAverage.
+		// 0 reads the count without adding to it, as in GetAverage.
 		tGamePlayed.text = localize.Get( TextType._31_Games_Played ) + ": " + GameStat.GetGamePlayedTotal( 0 );
 		tHighestNormal.text = "" + GameStat.GetHigestScoreMode( GameModes.NORMAL );
 		tHighestArcade.text = "" + GameStat.GetHigestScoreMode( GameModes.ARCADE );
