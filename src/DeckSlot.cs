@@ -477,7 +477,7 @@ public class DeckSlot : MonoBehaviour
 
 		Color backgroundColor = Color.gray;
 
-		imageObject.gameObject.SetActive(true);
+		imageObject.SetActive(true);
 		if (LandmarkSpriteRenderer != null)
 		{
 			LandmarkSpriteRenderer.gameObject.SetActive(false);
